@@ -61,6 +61,8 @@ namespace CZSMSSluzba
             : base(op)
         {
             _newUserURL = "http://sms.sluzba.cz/users/new?prov_user=74";
+            if (!CustomSettings.Instance.Contains(typeof(CBranaSMSSluzba)))
+                CustomSettings.Instance.Add(typeof(CBranaSMSSluzba), new CBranaSMSSluzbaGUI());
         }
 
         /// <summary>

@@ -33,6 +33,8 @@ namespace CZVodafone
 			_defaultniBrana = new CBranaVodafoneFree(this);
 			_weboveBrany.Add(_defaultniBrana);
 			_weboveBrany.Add(new CBranaVodafoneLogin(this));
+			if (!CustomSettings.Instance.Contains(typeof(CBranaVodafoneFree)))
+				CustomSettings.Instance.Add(typeof(CBranaVodafoneFree), new CBranaVodafoneFreeGUI());
 		}
 	}
 }

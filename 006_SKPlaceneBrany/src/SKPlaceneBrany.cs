@@ -25,6 +25,7 @@ namespace SKPlaceneBrany
     /************  COperator Zenrerel ***********/
     public class COperatorZenrerel : COperator
     {
+        private const string NAZEV = "Zenrerel";
         public override int ID { get { return 6; } }
         public override string Nazev { get { return NAZEV; } }
         public COperatorZenrerel()

@@ -17,7 +17,6 @@ using System.Xml.Serialization;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.Windows.Forms;
-using core.Properties;
 
 
 namespace core

@@ -509,7 +509,7 @@ public sealed class WebService : IDisposable
         }
         catch
         {
-            return StavDoruceniZpravy.Chyba;
+            return StavDoruceniZpravy.CHYBA;
         }
 	}
     /// <summary>

@@ -5,7 +5,7 @@ using System.IO;
 namespace UpdateConfig15 {
     class Program {
         static void Main(string[] args) {
-            string sPath = System.IO.Path.GetDirectoryName(Process.GetCurrentProcess().MainModule.FileName);
+            string sPath = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetEntryAssembly().Location);
             UpravConfig(System.IO.Path.Combine(sPath, "SMSposilac.exe.config"));
             //VirtualStore
             sPath = sPath.Substring(sPath.LastIndexOf(System.IO.Path.DirectorySeparatorChar) + 1);
