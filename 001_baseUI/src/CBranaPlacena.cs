@@ -40,13 +40,13 @@ namespace baseUI {
                 switch (message.Stav) {
                     case StavOdeslaniZpravy.Chyba:
                         return false;
-                    case StavOdeslaniZpravy.BeziKredit:
+                    case StavOdeslaniZpravy.KreditNenacten:
                         Pozastavit(INFO_NENACTEN_KREDIT);
                         break;
-                    case StavOdeslaniZpravy.Pozastaveno:
+                    case StavOdeslaniZpravy.NedostatekKreditu:
                         Pozastavit(INFO_NEDOSTATEK_KREDITU);
                         break;
-                    case StavOdeslaniZpravy.Neautentizovano:
+                    case StavOdeslaniZpravy.Neprihlasen:
                         Pozastavit(INFO_NEPRIHLASEN);
                         break;
                 }

@@ -15,8 +15,8 @@ namespace baseUI {
         public COperatorZenrerel()
             : base(new CZeme("+420", "CZ")) {
             _defaultniBrana = new CBranaPlacena(this);
-            _WeboveBrany.Add(_defaultniBrana);
-            _WeboveBrany.Add(new CBranaPlacenaBezDorucenky(this));
+            _weboveBrany.Add(_defaultniBrana);
+            _weboveBrany.Add(new CBranaPlacenaBezDorucenky(this));
          }
     }
 }

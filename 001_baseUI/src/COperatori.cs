@@ -96,7 +96,7 @@ namespace baseUI
 			_brany.Clear();
 
 			//nejdříve se přidá výchozí operátor
-			COperator defaultniOperator = new COperatorZenrerel();
+			COperator defaultniOperator = new core.Zenrerel.COperatorZenrerel();
 			_operatori.Add(defaultniOperator);
 
 			byte[] publicKey = System.Reflection.Assembly.GetExecutingAssembly().GetName().GetPublicKey();

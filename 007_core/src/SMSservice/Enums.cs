@@ -35,5 +35,7 @@ namespace SMSservice {
 
     [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://sms-posilac.zenrerel.cz/SMSservice30")]
     public enum RegistrationRequestState {
+        Chyba,
+        Prijato,
     }
 }
