@@ -1,5 +1,7 @@
 using System;
 using System.Drawing;
+using System.Windows.Forms;
+using designSupport.ImageSelection;
 using designSupport.TabControl;
 using Xunit;
 
@@ -25,6 +27,24 @@ namespace Tests
             Assert.Equal(Color.FromArgb(51, 126, 255).ToArgb(), ((Color)odstin).ToArgb());
             odstin.Luminance = 0.3;
             Assert.Equal(Color.FromArgb(0, 57, 153).ToArgb(), ((Color)odstin).ToArgb());
+        }
+
+        [Fact]
+        public void VyberVMrizceNastaviIndexObrazku()
+        {
+            ImageSelectionButton btn = new ImageSelectionButton();
+            btn.ImageList = new ImageList();
+            for (int i = 0; i < 10; i++)
+                btn.ImageList.Images.Add(new Bitmap(16, 16));
+            btn.Columns = 4;
+            btn.Rows = 3;
+            new ImagePicker(btn).Choose(2, 1);
+            Assert.Equal(6, btn.ImageIndex);
+            Assert.Equal(6, btn.SelectedImageIndex);
+            // Cells without an image (10, 11) and outside the grid choose nothing.
+            new ImagePicker(btn).Choose(3, 2);
+            new ImagePicker(btn).Choose(4, 0);
+            Assert.Equal(6, btn.ImageIndex);
         }
     }
 }
