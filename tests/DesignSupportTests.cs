@@ -2,6 +2,7 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using designSupport.ImageSelection;
+using designSupport.MessageListBox;
 using designSupport.TabControl;
 using Xunit;
 
@@ -9,6 +10,25 @@ namespace Tests
 {
     public class DesignSupportTests
     {
+        class Zprava : IListBoxItem
+        {
+            public string Stav;
+            public IListBoxSubItem[] Odpovedi = new IListBoxSubItem[0];
+            public string MessageText { get { return "Ahoj, zítra v osm."; } }
+            public string HeaderTextLeft { get { return "Jan"; } }
+            public string HeaderTextRight { get { return "1.1.2024"; } }
+            public int ActiveLetters { get { return 4; } }
+            public DateTime DatumOdeslani { get { return DateTime.MinValue; } }
+            public IListBoxSubItem[] SubItems { get { return Odpovedi; } }
+            public bool ShowSubItems { get; set; }
+            public string SubItemsHeader { get { return "Odpovědi: {0}"; } }
+            public bool ShowSubItemsHeader { get; set; }
+            public string PauzaText { get { return "Pozastavit"; } }
+            public string StatusText { get { return Stav; } }
+            public int IconIndex { get { return 0; } }
+            public bool Show(object filter) { return Stav == (string)filter; }
+        }
+
         [Fact]
         public void HslVraciTutezBarvuAOdstinyVychoziKuze()
         {
@@ -45,6 +65,57 @@ namespace Tests
             new ImagePicker(btn).Choose(3, 2);
             new ImagePicker(btn).Choose(4, 0);
             Assert.Equal(6, btn.ImageIndex);
+        }
+
+        [Fact]
+        public void SeznamSkryvaPolozkyFiltremAOdebranim()
+        {
+            MessageListBox list = new MessageListBox();
+            list.Size = new Size(300, 2000);
+            Zprava a = new Zprava { Stav = "Odesláno" }, b = new Zprava { Stav = "Doručeno" };
+            list.Items.Add(a);
+            list.Items.Add(b);
+            list.SelectedItem = a;
+            Assert.Equal(list.GetItemRectangle(a).Bottom, list.GetItemRectangle(b).Top);
+
+            list.Filter = "Doručeno";
+            Assert.Equal(Rectangle.Empty, list.GetItemRectangle(a));
+            Assert.Equal(0, list.GetItemRectangle(b).Top);
+            Assert.Null(list.SelectedItem);
+            list.Filter = null;
+            Assert.NotEqual(Rectangle.Empty, list.GetItemRectangle(a));
+
+            list.SelectedItem = a;
+            list.Items.Remove(a);
+            Assert.Equal(Rectangle.Empty, list.GetItemRectangle(a));
+            Assert.Equal(0, list.GetItemRectangle(b).Top);
+            Assert.Null(list.SelectedItem);
+        }
+
+        [Fact]
+        public void OdpovediATitulekZabirajiMistoJenKdyzSeZobrazuji()
+        {
+            MessageListBox list = new MessageListBox();
+            list.Size = new Size(300, 2000);
+            Zprava z = new Zprava();
+            list.Items.Add(z);
+            int bez = list.GetItemRectangle(z).Height;
+
+            z.ShowSubItemsHeader = true;
+            list.RefreshItem(z);
+            int sTitulkem = list.GetItemRectangle(z).Height;
+            Assert.True(sTitulkem > bez);
+
+            z.Odpovedi = new IListBoxSubItem[] { new Zprava(), new Zprava() };
+            list.RefreshItem(z);
+            Assert.Equal(sTitulkem, list.GetItemRectangle(z).Height);
+            z.ShowSubItems = true;
+            list.RefreshItem(z);
+            int sOdpovedmi = list.GetItemRectangle(z).Height;
+            Assert.True(sOdpovedmi > sTitulkem);
+            z.Odpovedi = new IListBoxSubItem[] { new Zprava() };
+            list.RefreshItem(z);
+            Assert.True(list.GetItemRectangle(z).Height < sOdpovedmi);
         }
     }
 }
