@@ -16,13 +16,11 @@ namespace baseUI
 			get { return _cislo; }
 		}
 
-		[System.CLSCompliant(false)]
 		public core.CWebovaBrana Brana
 		{
 			get { return _brana; }
 		}
 
-		[System.CLSCompliant(false)]
 		public CPrijemce(string zeme, string cislo, core.CWebovaBrana brana)
 		{
 			_zeme = zeme;
