@@ -35,5 +35,6 @@ namespace SMSservice {
 
     [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://sms-posilac.zenrerel.cz/SMSservice30")]
     public enum RegistrationRequestState {
+        Chyba,
     }
 }
