@@ -1,0 +1,73 @@
+using System.ComponentModel;
+using System.Linq;
+using core;
+using Stubs;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>The operators' gateways sending through the stand-in sites.</summary>
+    [Collection("stub")]
+    public class BranyTests
+    {
+        private readonly StubServer _stub;
+
+        public BranyTests(Stub stub)
+        {
+            _stub = stub.Server;
+        }
+
+        /// <summary>
+        /// The gateway as the program has it: from its operator plug-in; SMS služba, which has no
+        /// operator of its own, on the built-in default operator.
+        /// </summary>
+        static CWebovaBrana Brana(int id, string login, string heslo, string cislo, string text)
+        {
+            COperator[] operatori = { new CZVodafone.CZVodafone(), new SKTMobile.SKTMobile() };
+            CWebovaBrana brana = id == 11
+                ? new CZSMSSluzba.CBranaSMSSluzba(new core.Zenrerel.COperatorZenrerel())
+                : operatori.SelectMany(o => o.WeboveBrany.Cast<CWebovaBrana>()).Single(b => b.ID == id);
+            brana.Login = login;
+            brana.Pass = heslo;
+            brana.ZemePrijemce = brana.Operator.Zeme.Kod;
+            brana.Prijemce = cislo;
+            brana.Odesilatel = string.Empty;
+            brana.Zprava = text;
+            return brana;
+        }
+
+        [Theory]
+        [InlineData(1, "park.vodafone.cz", "jan@example.cz", "park1", "777123456")]
+        [InlineData(2, "samoobsluha2.vodafone.cz", "777123456", "muj1", "608111222")]
+        [InlineData(8, "www.t-mobile.sk", "jan.tm", "tzones1", "903123456")]
+        [InlineData(11, "smsgateapi.sluzba.cz", "jan.sluzba", "sluzba1", "777654321")]
+        public void BranaOdesleZpravuPresStrankyOperatora(int id, string server, string login, string heslo, string cislo)
+        {
+            string text = "Ahoj světe, brána " + id + " (čaj) už jede";
+            CWebovaBrana brana = Brana(id, login, heslo, cislo, text);
+
+            Assert.True(brana.Odesli(new BackgroundWorker()));
+
+            Assert.True(brana.JeOdeslanoCele);
+            OdeslanaSMS sms = _stub.Stranky.Odeslane.Last();
+            Assert.Equal(new[] { server, login, cislo, "1/1 " + text }, new[] { sms.Server, sms.Login, sms.Prijemce, sms.Text });
+        }
+
+        [Theory]
+        [InlineData(1, "jan@example.cz", "Špatné číslo nebo heslo Vodafone parku")]
+        [InlineData(2, "777123456", "Špatné číslo nebo heslo do Můj Vodafone")]
+        [InlineData(8, "jan.tm", "Špatné jméno nebo heslo do T-Zones")]
+        [InlineData(11, "jan.sluzba", "Špatné jméno nebo heslo do sms.sluzba.cz")]
+        public void SpatneHesloBranuPozastavi(int id, string login, string hlaseni)
+        {
+            CWebovaBrana brana = Brana(id, login, "spatne", "777123456", "Ahoj");
+            int odeslano = _stub.Stranky.Odeslane.Count;
+
+            BranaPozastavitException ex = Assert.Throws<BranaPozastavitException>(() => brana.Odesli(new BackgroundWorker()));
+
+            Assert.Equal(hlaseni, ex.Message);
+            Assert.True(brana.Pozastaveno);
+            Assert.Equal(odeslano, _stub.Stranky.Odeslane.Count);
+        }
+    }
+}
