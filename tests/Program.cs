@@ -1,5 +1,9 @@
 using System;
 using System.IO;
+using Xunit;
+
+// The program's singletons (web service, user, operators, main window) are shared by all tests.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace Tests
 {

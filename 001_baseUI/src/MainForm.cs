@@ -786,13 +786,13 @@ namespace baseUI
 				{
 					RegistrationResult vysledek = Registrace.AktivovatPlnouVerzi((int)nud_VarSymbol.Value);
 					if (vysledek.State == RegistrationState.Chyba)
-						MessageBox.Show(this, "Aktivace se nezdařila: " + vysledek.Data, "Aktivace", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+						StatusMessage(UdalostTyp.Chyba, "Aktivace se nezdařila: " + vysledek.Data);
 					else if (Registrace.UlozLicencniSoubor(vysledek.Data))
 						MessageBox.Show(this, "Licence byla uložena.", "Aktivace");
 				}
 				catch (Exception ex)
 				{
-					MessageBox.Show(this, "Aktivace se nezdařila: " + ex.Message, "Aktivace", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+					StatusMessage(UdalostTyp.Chyba, "Aktivace se nezdařila: " + ex.Message);
 				}
 			}
 		}
@@ -885,7 +885,7 @@ namespace baseUI
 			Polozka(m_Registrace, "&Aktivovat plnou verzi...", "mi_Aktivovat", Mi_AktivovatClick);
 			menu.Items.AddRange(new ToolStripItem[] { m_Program, m_Nastroje, m_Registrace });
 
-			status = new StatusStrip();
+			status = new StatusStrip() { Name = "status" };
 			lbl_Status = new ToolStripStatusLabel() { Spring = true, TextAlign = ContentAlignment.MiddleLeft };
 			lbl_Kredit = new ToolStripStatusLabel() { Name = "lbl_Kredit" };
 			lbl_Tarif = new ToolStripStatusLabel() { Name = "lbl_Tarif" };
