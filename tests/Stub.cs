@@ -4,6 +4,11 @@ using System.Net;
 using Stubs;
 using Xunit;
 
+// Mono deadlocks when System.Web's HttpRuntime (first HttpUtility.UrlEncode) and the web-service
+// configuration (first SOAP client) are first used on two threads at once, so test classes run one
+// after another.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Tests
 {
     /// <summary>
