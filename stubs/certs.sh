@@ -1,7 +1,8 @@
 #!/bin/sh
-# Stand-in certificates: makes the stub's own CA and a server certificate for the https hosts the
-# program reaches (signed by that CA), then trusts the CA for Mono of the current user (same HOME
-# as the program and the tests). Files go to stubs/certs/ (not committed); existing ones are kept.
+# Stand-in certificates: makes the stub's own CA (a new name each time) and a server certificate
+# for the https hosts the program reaches, signed by that CA, then trusts the CA for Mono of the
+# current user (same HOME as the program and the tests). Files go to stubs/certs/ (not committed);
+# existing ones are kept.
 set -e
 cd "$(dirname "$0")"
 mkdir -p certs
@@ -9,7 +10,7 @@ cd certs
 HOSTS="sms-posilac.example park.vodafone.cz samoobsluha2.vodafone.cz www.t-mobile.sk smsgateapi.sluzba.cz"
 if [ ! -f leaf.p12 ]; then
   SAN=$(for h in $HOSTS; do printf 'DNS:%s,' "$h"; done | sed 's/,$//')
-  openssl req -x509 -newkey rsa:2048 -nodes -days 3650 -subj "/CN=SMS posilac stub CA" \
+  openssl req -x509 -newkey rsa:2048 -nodes -days 3650 -subj "/CN=SMS posilac stub CA $(openssl rand -hex 4)" \
     -addext "basicConstraints=critical,CA:TRUE" -addext "keyUsage=critical,keyCertSign,cRLSign" \
     -keyout ca.key -out ca.pem 2>/dev/null
   openssl req -newkey rsa:2048 -nodes -subj "/CN=sms-posilac.example" -keyout leaf.key -out leaf.csr 2>/dev/null
@@ -20,4 +21,9 @@ if [ ! -f leaf.p12 ]; then
     -certpbe PBE-SHA1-3DES -keypbe PBE-SHA1-3DES -macalg sha1
   rm -f leaf.csr leaf.ext ca.srl
 fi
-cert-sync --quiet --user ca.pem
+# cert-sync --user leaves the user's store with exactly the certificates given, so those already
+# trusted (e.g. the CA of another checkout) are given along with this CA and stay trusted.
+cat "$HOME"/.config/.mono/new-certs/Trust/*.0 > trust.pem 2>/dev/null || true
+cat ca.pem >> trust.pem
+cert-sync --quiet --user trust.pem
+rm -f trust.pem
