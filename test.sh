@@ -4,5 +4,6 @@
 set -e
 cd "$(dirname "$0")"
 dotnet build SMSposilac.slnx
+stubs/kernel32/build.sh
 stubs/certs.sh
 xvfb-run -a dotnet test tests/Tests.csproj --no-build

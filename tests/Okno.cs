@@ -1,35 +1,98 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Net;
+using System.Runtime.CompilerServices;
 using System.Runtime.ExceptionServices;
 using System.Threading;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 using baseUI;
+using Xunit;
 
 namespace Tests
 {
     /// <summary>
-    /// The program's window thread: one thread with a message loop, on which the test code runs
-    /// the main window as Program.Main does, with its settings folder in a fresh temp folder.
+    /// Runs tests of the program as the program runs: in its own process, on its window thread.
     /// </summary>
     static class Okno
     {
+        /// <summary>True in the program process (Tests.exe), false in the test run.</summary>
+        public static bool VProgramu;
+
         private static Control _vlakno;
 
-        static Okno()
+        /// <summary>
+        /// In the test run: runs the calling test again in its own program process, Tests.exe in
+        /// the tests' folder (so the program's folder, with Operators/, is that folder), pointed at
+        /// the stub with http_proxy, the kernel32 stand-in preloaded and a fresh settings folder;
+        /// fails with what that process printed. In the program process: runs the action on the
+        /// window thread, a thread with a message loop as Program.Main has.
+        /// </summary>
+        public static void Spust(Action akce, [CallerMemberName] string test = null)
         {
-            // The settings folder (ApplicationData) moves to a temp folder; the certificates the
-            // stub's CA is trusted by go along.
-            string puvodni = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
-            string config = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
-            Kopiruj(Path.Combine(puvodni, ".mono"), Path.Combine(config, ".mono"));
-            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", config);
+            if (!VProgramu)
+            {
+                SpustProces(new StackFrame(1).GetMethod().DeclaringType.FullName, test);
+                return;
+            }
+            if (_vlakno == null)
+                SpustVlakno();
+            Exception chyba = null;
+            IAsyncResult r = _vlakno.BeginInvoke((MethodInvoker)delegate
+            {
+                try { akce(); }
+                catch (Exception e) { chyba = e; }
+            });
+            if (!r.AsyncWaitHandle.WaitOne(90000))
+                throw new TimeoutException("Okno programu neodpovídá.");
+            if (chyba != null)
+                ExceptionDispatchInfo.Capture(chyba).Throw();
+        }
 
+        static void SpustProces(string trida, string test)
+        {
+            // The settings folder (ApplicationData) is a fresh temp folder; the certificates
+            // that trust the stub's CA go along. Files named as the *.config of the tests'
+            // folder are already there, so the program's import of old settings moves none.
+            string config = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            Kopiruj(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), ".mono"), Path.Combine(config, ".mono"));
+            string nastaveni = Directory.CreateDirectory(Path.Combine(config, "SMS posílač Zenrerel")).FullName;
+            string slozka = AppDomain.CurrentDomain.BaseDirectory;
+            foreach (string stary in Directory.GetFiles(slozka, "*.config"))
+                File.WriteAllText(Path.Combine(nastaveni, Path.GetFileName(stary)), string.Empty);
+
+            ProcessStartInfo psi = new ProcessStartInfo("mono", string.Format("\"{0}\" {1} {2}", Path.Combine(slozka, "Tests.exe"), trida, test))
+            {
+                UseShellExecute = false,
+                RedirectStandardOutput = true,
+                RedirectStandardError = true
+            };
+            psi.EnvironmentVariables["XDG_CONFIG_HOME"] = config;
+            psi.EnvironmentVariables["http_proxy"] = ((WebProxy)WebRequest.DefaultWebProxy).Address.ToString();
+            psi.EnvironmentVariables["LD_PRELOAD"] = Path.Combine(global::Tests.Program.Root, "stubs/kernel32/libkernel32.so");
+            using (Process p = Process.Start(psi))
+            {
+                Task<string> chyby = p.StandardError.ReadToEndAsync();
+                string vystup = p.StandardOutput.ReadToEnd();
+                if (!p.WaitForExit(180000))
+                {
+                    p.Kill();
+                    throw new TimeoutException("Program neskončil: " + vystup);
+                }
+                Assert.True(p.ExitCode == 0, vystup + chyby.Result);
+            }
+            Directory.Delete(config, true);
+        }
+
+        static void SpustVlakno()
+        {
             ManualResetEvent pripraveno = new ManualResetEvent(false);
             Thread t = new Thread(delegate ()
             {
-                _vlakno = new Control();
-                _vlakno.CreateControl();
+                Control vlakno = new Control();
+                IntPtr handle = vlakno.Handle;
+                _vlakno = vlakno;
                 pripraveno.Set();
                 Application.Run();
             });
@@ -48,21 +111,6 @@ namespace Tests
                 File.Copy(soubor, Path.Combine(kam, Path.GetFileName(soubor)));
             foreach (string slozka in Directory.GetDirectories(z))
                 Kopiruj(slozka, Path.Combine(kam, Path.GetFileName(slozka)));
-        }
-
-        /// <summary>Runs the action on the window thread and waits for it (a minute at most).</summary>
-        public static void Spust(Action akce)
-        {
-            Exception chyba = null;
-            IAsyncResult r = _vlakno.BeginInvoke((MethodInvoker)delegate
-            {
-                try { akce(); }
-                catch (Exception e) { chyba = e; }
-            });
-            if (!r.AsyncWaitHandle.WaitOne(60000))
-                throw new TimeoutException("Okno programu neodpovídá.");
-            if (chyba != null)
-                ExceptionDispatchInfo.Capture(chyba).Throw();
         }
 
         /// <summary>On the window thread: handles its messages until the condition holds.</summary>

@@ -1,13 +1,13 @@
 using System;
 using System.IO;
-using Xunit;
-
-// The program's singletons (web service, user, operators, main window) are shared by all tests.
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
+using System.Reflection;
 
 namespace Tests
 {
-    /// <summary>Where the built program lies (the repository's bin folder).</summary>
+    /// <summary>
+    /// Where the built program lies (the repository's bin folder); and, as Tests.exe, the program
+    /// process in which Okno runs one test as the program's own code.
+    /// </summary>
     static class Program
     {
         public static string Root
@@ -24,6 +24,26 @@ namespace Tests
         public static string Dir
         {
             get { return Path.Combine(Root, "bin"); }
+        }
+
+        /// <summary>Runs the test method args[1] of the class args[0]; prints what fails.</summary>
+        [STAThread]
+        public static int Main(string[] args)
+        {
+            Okno.VProgramu = true;
+            try
+            {
+                Type trida = typeof(Program).Assembly.GetType(args[0]);
+                ConstructorInfo ctor = trida.GetConstructors()[0];
+                object test = ctor.Invoke(new object[ctor.GetParameters().Length]);
+                trida.GetMethod(args[1]).Invoke(test, null);
+                return 0;
+            }
+            catch (TargetInvocationException e)
+            {
+                Console.WriteLine(e.InnerException);
+                return 1;
+            }
         }
     }
 }

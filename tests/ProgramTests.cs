@@ -19,9 +19,10 @@ namespace Tests
     {
         private readonly StubServer _stub;
 
+        /// <summary>In the program process there is no stub object (the stub runs in the test run).</summary>
         public ProgramTests(Stub stub)
         {
-            _stub = stub.Server;
+            _stub = stub == null ? null : stub.Server;
         }
 
         static void Prihlas(string jmeno, string heslo)

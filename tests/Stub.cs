@@ -5,8 +5,9 @@ using Stubs;
 using Xunit;
 
 // Mono deadlocks when System.Web's HttpRuntime (first HttpUtility.UrlEncode) and the web-service
-// configuration (first SOAP client) are first used on two threads at once, so test classes run one
-// after another.
+// configuration (first SOAP client) are first used on two threads at once, and the program's
+// singletons (web service, user, operators, main window) are shared, so test classes run one after
+// another.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace Tests

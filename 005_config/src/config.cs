@@ -667,14 +667,14 @@ namespace config
         [ConfigurationProperty("barvaZpravy1", DefaultValue = null, IsRequired = false)]
         public Color BarvaZpravy1
         {
-            get { return (Color)this["barvaZpravy1"]; }
+            get { return (Color)(this["barvaZpravy1"] ?? Color.Empty); }
             set { this["barvaZpravy1"] = value; }
         }
 
         [ConfigurationProperty("barvaZpravy2", DefaultValue = null, IsRequired = false)]
         public Color BarvaZpravy2
         {
-            get { return (Color)this["barvaZpravy2"]; }
+            get { return (Color)(this["barvaZpravy2"] ?? Color.Empty); }
             set { this["barvaZpravy2"] = value; }
         }
 
