@@ -12,7 +12,6 @@ mono stubs/StubServer/bin/StubServer.exe "$PORT" stubs/data/state &
 STUB=$!
 trap 'kill $STUB 2>/dev/null' EXIT INT TERM
 sleep 2
-echo "Účty webové služby: jan@example.cz / heslo1, eva@example.cz / heslo2 (stubs/data/ucty.txt)"
 export http_proxy="http://127.0.0.1:$PORT" LD_PRELOAD="$PWD/stubs/kernel32/libkernel32.so"
 if [ -n "$DISPLAY" ]; then
   mono bin/SMSposilac.exe "$@"

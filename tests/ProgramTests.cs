@@ -25,10 +25,15 @@ namespace Tests
             _stub = stub == null ? null : stub.Server;
         }
 
-        static void Prihlas(string jmeno, string heslo)
+        /// <summary>Logs in and waits until the address book is loaded.</summary>
+        public static void Prihlas(string jmeno, string heslo)
         {
+            bool nacteno = false;
+            EventHandler konec = delegate { nacteno = true; };
+            Uzivatel.Instance.Kontakty.KonecNacitaniKontaktu += konec;
             Assert.True(Okno.Program.Prihlasit(jmeno, heslo, false));
-            Okno.Cekej(() => Okno.Prvek<ListBox>(MainForm.Instance, "lbx_Kontakty").Enabled);
+            Okno.Cekej(() => nacteno);
+            Uzivatel.Instance.Kontakty.KonecNacitaniKontaktu -= konec;
         }
 
         [Fact]
@@ -69,6 +74,158 @@ namespace Tests
                 Assert.Equal("jan@example.cz", Uzivatel.Instance.OsobniNastaveni.LastUserName);
                 okno.Odhlasit();
             });
+        }
+        [Fact]
+        public void DruheSpusteniPredaParametryAOknoVystoupi()
+        {
+            Okno.Spust(delegate
+            {
+                MainForm okno = Okno.Program;
+                string[] predane = null;
+                // As Program.Main joins them.
+                Event prvni = new Event();
+                prvni.SetObject(okno);
+                Assert.False(prvni.EventAlreadyExists());
+                okno.eventSignalled += new EventSignalledHandler(okno.evnt_EventSignalled);
+                okno.eventSignalled += delegate (string[] args) { predane = args; };
+                okno.Hide();
+
+                Event druhe = new Event();
+                Assert.True(druhe.EventAlreadyExists());
+                druhe.SignalEvent(new[] { "777123456", "Ahoj" });
+
+                Okno.Cekej(() => predane != null);
+                Assert.Equal(new[] { "777123456", "Ahoj" }, predane);
+                Assert.True(okno.Visible);
+                prvni.Running = false;
+                prvni.SignalEvent(null);
+            });
+        }
+
+        [Fact]
+        public void NastaveniUloziPrihlaseniBranyAJejiPanel()
+        {
+            Okno.Spust(delegate
+            {
+                MainForm okno = Okno.Program;
+                Prihlas("jan@example.cz", "heslo1");
+                Okno.Dialog("Nastavení", f =>
+                {
+                    GroupBox park = Vsechny<GroupBox>(f).First(g => g.Text == "Brána: Vodafone park");
+                    TextBox[] prihlaseni = park.Controls.OfType<TextBox>().ToArray();
+                    prihlaseni[0].Text = "jan@example.cz";
+                    prihlaseni[1].Text = "park1";
+                    Vsechny<TextBox>(park).Except(prihlaseni).Single().Text = "777000111";
+                    Okno.Prvek<Button>(f, "btn_OK").PerformClick();
+                });
+                Okno.Klikni(okno, "mi_Nastaveni");
+                CWebovaBrana brana = COperatori.Instance.Brany.ItemByID(1);
+                Assert.Equal("jan@example.cz", brana.Login);
+
+                okno.Odhlasit();
+                Assert.Equal("", brana.Login);
+                Assert.Equal("Odesilatel=", CustomSettings.Instance[brana.GetType()].CustomSettings);
+
+                Prihlas("jan@example.cz", "heslo1");
+                Assert.Equal("park1", brana.Pass);
+                Assert.Equal("Odesilatel=777000111", CustomSettings.Instance[brana.GetType()].CustomSettings);
+                okno.Odhlasit();
+            });
+        }
+
+        static System.Collections.Generic.IEnumerable<T> Vsechny<T>(Control kde) where T : Control
+        {
+            foreach (Control c in kde.Controls)
+            {
+                if (c is T)
+                    yield return (T)c;
+                foreach (T vnoreny in Vsechny<T>(c))
+                    yield return vnoreny;
+            }
+        }
+
+        static string[] SkupinyNaServeru()
+        {
+            return WebService.Instance.LoadCGroupList().Select(g => g.Nazev).ToArray();
+        }
+
+        [Fact]
+        public void SkupinyPridatPrejmenovatSmazat()
+        {
+            Okno.Spust(delegate
+            {
+                MainForm okno = Okno.Program;
+                Prihlas("eva@example.cz", "heslo2");
+                Okno.Dialog("Skupiny kontaktů", f =>
+                {
+                    ListBox seznam = Okno.Prvek<ListBox>(f, "lbx_Skupiny");
+                    Okno.Dialog("Nová skupina kontaktů", d =>
+                    {
+                        Okno.Prvek<TextBox>(d, "tb_Nazev").Text = "Sousedé";
+                        Okno.Prvek<Button>(d, "btn_OK").PerformClick();
+                    });
+                    Okno.Prvek<Button>(f, "btn_Pridat").PerformClick();
+                    Assert.Contains("Sousedé", SkupinyNaServeru());
+
+                    seznam.SelectedItem = Uzivatel.Instance.Kontakty.Skupiny.Single(g => g.Nazev == "Sousedé");
+                    Okno.Dialog("Upravit skupinu kontaktů", d =>
+                    {
+                        Okno.Prvek<TextBox>(d, "tb_Nazev").Text = "Sousedi";
+                        Okno.Prvek<Button>(d, "btn_OK").PerformClick();
+                    });
+                    Okno.Prvek<Button>(f, "btn_Upravit").PerformClick();
+                    Assert.Contains("Sousedi", SkupinyNaServeru());
+                    Assert.DoesNotContain("Sousedé", SkupinyNaServeru());
+
+                    seznam.SelectedItem = Uzivatel.Instance.Kontakty.Skupiny.Single(g => g.Nazev == "Sousedi");
+                    Okno.Dialog("Odstranit skupinu kontaktů", d => Okno.Prvek<Button>(d, "btn_OK").PerformClick());
+                    Okno.Prvek<Button>(f, "btn_Smazat").PerformClick();
+                    f.Close();
+                });
+                Okno.Klikni(okno, "mi_Skupiny");
+                Assert.DoesNotContain("Sousedi", SkupinyNaServeru());
+                Assert.DoesNotContain(Uzivatel.Instance.Kontakty.Skupiny, g => g.Nazev == "Sousedi");
+                okno.Odhlasit();
+            });
+        }
+
+        [Fact]
+        public void AktivacePlneVerzeJeOdmitnuta()
+        {
+            Okno.Spust(delegate
+            {
+                MainForm okno = Okno.Program;
+                Okno.Dialog("Aktivace plné verze", d =>
+                {
+                    Okno.Prvek<NumericUpDown>(d, "nud_VarSymbol").Value = 12345;
+                    Okno.Prvek<Button>(d, "btn_OK").PerformClick();
+                });
+                Okno.Klikni(okno, "mi_Aktivovat");
+                Assert.Contains("Aktivace se nezdařila", Okno.Udalosti);
+                Assert.False(ApplicationClass.IsRegistered);
+            });
+        }
+
+        [Fact]
+        public void HlaseniChybyDorazi()
+        {
+            Okno.Spust(delegate
+            {
+                Okno.Dialog("Vyjímka", v =>
+                {
+                    Okno.Dialog("Odeslat informace o chybě", d =>
+                    {
+                        Okno.Dialog("Odesláno", m => m.Close());
+                        Okno.Prvek<TextBox>(d, "tb_Popis").Text = "Spadlo při testu";
+                        Okno.Prvek<Button>(d, "btn_Odeslat").PerformClick();
+                    });
+                    Okno.Prvek<Button>(v, "btn_Odeslat").PerformClick();
+                    v.Close();
+                });
+                MainForm.Application_ThreadException(null, new ThreadExceptionEventArgs(new InvalidOperationException("Testovací chyba")));
+            });
+            if (_stub != null)
+                Assert.Contains(_stub.Sluzba.ChyboveZpravy, z => z.Contains("Spadlo při testu") && z.Contains("Testovací chyba"));
         }
     }
 }

@@ -23,8 +23,9 @@ namespace Stubs
 
         public static StavUctu Nacti(string soubor)
         {
+            // A new account has one group: the program's group dialogs expect at least one.
             if (!File.Exists(soubor))
-                return new StavUctu();
+                return new StavUctu() { PosledniID = 1, Skupiny = { new Skupina() { ID = 1, Nazev = "Kontakty" } } };
             using (FileStream fs = File.OpenRead(soubor))
                 return (StavUctu)new XmlSerializer(typeof(StavUctu)).Deserialize(fs);
         }
