@@ -6,7 +6,7 @@ set -e
 cd "$(dirname "$0")"
 PORT=${STUB_PORT:-8888}
 [ -f bin/SMSposilac.exe ] && [ -f stubs/StubServer/bin/StubServer.exe ] || dotnet build SMSposilac.slnx
-[ -f stubs/kernel32/libkernel32.so ] || stubs/kernel32/build.sh
+stubs/kernel32/build.sh
 stubs/certs.sh
 mono stubs/StubServer/bin/StubServer.exe "$PORT" stubs/data/state &
 STUB=$!
