@@ -58,13 +58,14 @@ namespace Tests
         {
             Prihlas("eva@example.cz", "heslo2");
             _stub.Sluzba.PripisKredit("eva@example.cz", 10m);
+            decimal kredit = WebService.Instance.GetKredit();
             CWebovaBrana brana = Placena(6, "777123456", "Přijdeš? Dej vědět.");
 
             Assert.True(brana.Odesli(new BackgroundWorker()));
 
             string id = brana.SmsID;
             Assert.False(string.IsNullOrEmpty(id));
-            Assert.Equal(10m - 1.10m, WebService.Instance.GetKredit());
+            Assert.Equal(kredit - 1.10m, WebService.Instance.GetKredit());
             IPodporujeDorucenky dorucenky = (IPodporujeDorucenky)brana;
             StavDoruceniZpravy stav = dorucenky.DejDorucenku(id);
             for (int i = 0; i < 3 && stav == StavDoruceniZpravy.NEUSPESNE; i++)

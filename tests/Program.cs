@@ -37,6 +37,12 @@ namespace Tests
                 ConstructorInfo ctor = trida.GetConstructors()[0];
                 object test = ctor.Invoke(new object[ctor.GetParameters().Length]);
                 trida.GetMethod(args[1]).Invoke(test, null);
+                // The window closes as when the user ends the program (its tray icon with it).
+                Okno.Spust(delegate
+                {
+                    baseUI.MainForm.Instance.Close();
+                    baseUI.MainForm.Instance.Dispose();
+                });
                 return 0;
             }
             catch (TargetInvocationException e)

@@ -200,7 +200,10 @@ namespace baseUI
 		protected override void Dispose(bool disposing)
 		{
 			if (disposing)
+			{
 				_kontrolniKodManager.Dispose();
+				ni_Tray.Dispose();
+			}
 			base.Dispose(disposing);
 		}
 
