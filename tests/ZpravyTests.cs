@@ -67,6 +67,7 @@ namespace Tests
                 park.Login = "jan@example.cz";
                 park.Pass = "park1";
 
+                Uzivatel.Instance.Nastaveni.DiakritikuOdebiratPrubezne = false;
                 Napis("Ahoj světe", "777123456", "608111222");
 
                 Assert.Equal(2, Zpravy.Length);

@@ -5,6 +5,7 @@
  */
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Diagnostics;
 using System.Drawing;
 using System.IO;
@@ -409,7 +410,8 @@ namespace baseUI
 			e.Value = string.Format("{0} ({1} {2}, {3})", Uzivatel.Instance.Kontakty.DejJmenoDef(prijemce.Cislo), prijemce.Zeme, prijemce.Cislo, prijemce.Brana.Nazev);
 		}
 
-		private void Btn_SablonyClick(object sender, EventArgs e)
+		/// <summary>The user's templates, read each time the menu opens.</summary>
+		private void Cm_SablonyOpening(object sender, CancelEventArgs e)
 		{
 			cm_Sablony.Items.Clear();
 			if (Uzivatel.Instance.Prihlasen)
@@ -418,7 +420,6 @@ namespace baseUI
 						cm_Sablony.Items.Add(sablona, null, Sablona_Click);
 			if (cm_Sablony.Items.Count == 0)
 				cm_Sablony.Items.Add("(žádné šablony)").Enabled = false;
-			cm_Sablony.Show(btn_Sablony, new Point(0, btn_Sablony.Height));
 		}
 
 		private void Sablona_Click(object sender, EventArgs e)
@@ -920,10 +921,12 @@ namespace baseUI
 			tb_Text.TextChanged += new EventHandler(Tb_TextTextChanged);
 			lbl_Pocitadlo = new Label() { Name = "lbl_Pocitadlo", Location = new Point(5, 150), Size = new Size(250, 26), Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right };
 			pnl_Psani.Controls.AddRange(new Control[] { lbx_Prijemci, tb_Text, lbl_Pocitadlo });
-			btn_Sablony = Tlacitko(pnl_Psani, "Šablony", "btn_Sablony", 260, 150, Btn_SablonyClick);
+			btn_Sablony = Tlacitko(pnl_Psani, "Šablony", "btn_Sablony", 260, 150, delegate { cm_Sablony.Show(btn_Sablony, new Point(0, btn_Sablony.Height)); });
 			btn_Odeslat = Tlacitko(pnl_Psani, "Odeslat", "btn_Odeslat", 340, 150, delegate { Odeslat(); });
 			btn_Sablony.Anchor = btn_Odeslat.Anchor = AnchorStyles.Top | AnchorStyles.Right;
 			cm_Sablony = new ContextMenuStrip();
+			cm_Sablony.Opening += new CancelEventHandler(Cm_SablonyOpening);
+			btn_Sablony.ContextMenuStrip = cm_Sablony;
 
 			// Zprávy
 			Panel pnl_Filtr = new Panel() { Dock = DockStyle.Top, Height = 27 };
