@@ -6,4 +6,5 @@ cd "$(dirname "$0")"
 dotnet build SMSposilac.slnx
 stubs/kernel32/build.sh
 stubs/certs.sh
-xvfb-run -a dotnet test tests/Tests.csproj --no-build
+# The X server must not reset when its last client (a program process of the tests) ends.
+xvfb-run -a -s "-screen 0 1280x1024x24 -noreset" dotnet test tests/Tests.csproj --no-build

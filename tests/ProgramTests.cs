@@ -28,10 +28,16 @@ namespace Tests
         /// <summary>Logs in and waits until the address book is loaded.</summary>
         public static void Prihlas(string jmeno, string heslo)
         {
+            NactiKontakty(() => Assert.True(Okno.Program.Prihlasit(jmeno, heslo, false)));
+        }
+
+        /// <summary>Runs what starts loading the address book and waits until it is loaded.</summary>
+        public static void NactiKontakty(Action akce)
+        {
             bool nacteno = false;
             EventHandler konec = delegate { nacteno = true; };
             Uzivatel.Instance.Kontakty.KonecNacitaniKontaktu += konec;
-            Assert.True(Okno.Program.Prihlasit(jmeno, heslo, false));
+            akce();
             Okno.Cekej(() => nacteno);
             Uzivatel.Instance.Kontakty.KonecNacitaniKontaktu -= konec;
         }

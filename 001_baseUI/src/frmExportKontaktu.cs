@@ -38,13 +38,20 @@ namespace baseUI
 			InitializeComponent();
 			foreach (string sloupec in SLOUPCE)
 				clb_Sloupce.Items.Add(sloupec, true);
+			clb_Sloupce.ItemCheck += new ItemCheckEventHandler(Clb_SloupceItemCheck);
 		}
 
-		void ObnovTlacitka(object sender, EventArgs e)
+		// CKontaktList removes one trailing separator character per line, so the separator must be
+		// one character and at least one column must be chosen.
+		void ObnovTlacitka(int sloupcu)
 		{
-			// CKontaktList removes one trailing separator character per line, so the separator
-			// must be one character and at least one column must be chosen.
-			btn_OK.Enabled = tb_Oddelovac.Text.Length == 1 && clb_Sloupce.CheckedItems.Count > 0;
+			btn_OK.Enabled = tb_Oddelovac.Text.Length == 1 && sloupcu > 0;
+		}
+
+		void Clb_SloupceItemCheck(object sender, ItemCheckEventArgs e)
+		{
+			// The checked items change only after this event.
+			ObnovTlacitka(clb_Sloupce.CheckedItems.Count + (e.NewValue == CheckState.Checked ? 1 : 0) - (e.CurrentValue == CheckState.Checked ? 1 : 0));
 		}
 
 		private void InitializeComponent()
@@ -63,7 +70,6 @@ namespace baseUI
 			clb_Sloupce.Location = new Point(12, 30);
 			clb_Sloupce.Name = "clb_Sloupce";
 			clb_Sloupce.Size = new Size(200, 150);
-			clb_Sloupce.ItemCheck += delegate { BeginInvoke(new EventHandler(ObnovTlacitka), this, EventArgs.Empty); };
 			label2.Location = new Point(12, 190);
 			label2.Size = new Size(80, 20);
 			label2.Text = "Oddělovač:";
@@ -72,7 +78,7 @@ namespace baseUI
 			tb_Oddelovac.Name = "tb_Oddelovac";
 			tb_Oddelovac.Size = new Size(30, 20);
 			tb_Oddelovac.Text = ";";
-			tb_Oddelovac.TextChanged += new EventHandler(ObnovTlacitka);
+			tb_Oddelovac.TextChanged += delegate { ObnovTlacitka(clb_Sloupce.CheckedItems.Count); };
 			btn_OK.DialogResult = DialogResult.OK;
 			btn_OK.Location = new Point(56, 220);
 			btn_OK.Name = "btn_OK";

@@ -119,9 +119,9 @@ namespace baseUI
 			return prvek;
 		}
 
-		private ComboBox Sloupec(TabPage kam, string popis)
+		private ComboBox Sloupec(TabPage kam, string popis, string jmeno)
 		{
-			ComboBox cmb = Pridej(kam, popis, new ComboBox() { DropDownStyle = ComboBoxStyle.DropDownList });
+			ComboBox cmb = Pridej(kam, popis, new ComboBox() { Name = jmeno, DropDownStyle = ComboBoxStyle.DropDownList });
 			cmb.SelectedIndexChanged += new EventHandler(ObnovTlacitka);
 			return cmb;
 		}
@@ -144,11 +144,11 @@ namespace baseUI
 			csv.Controls.Add(btn_Prochazet);
 			tb_Oddelovac = Pridej(csv, "Oddělovač:", new TextBox() { Name = "tb_Oddelovac", Text = ";", MaxLength = 1 });
 			tb_Oddelovac.TextChanged += new EventHandler(NactiSloupce);
-			cmb_Jmeno = Sloupec(csv, "Jméno:");
-			cmb_Prijmeni = Sloupec(csv, "Příjmení:");
-			cmb_Nick = Sloupec(csv, "Přezdívka:");
-			cmb_Cislo = Sloupec(csv, "Číslo:");
-			cmb_Email = Sloupec(csv, "E-mail:");
+			cmb_Jmeno = Sloupec(csv, "Jméno:", "cmb_Jmeno");
+			cmb_Prijmeni = Sloupec(csv, "Příjmení:", "cmb_Prijmeni");
+			cmb_Nick = Sloupec(csv, "Přezdívka:", "cmb_Nick");
+			cmb_Cislo = Sloupec(csv, "Číslo:", "cmb_Cislo");
+			cmb_Email = Sloupec(csv, "E-mail:", "cmb_Email");
 
 			_radek = 10;
 			tb_Pripojeni = Pridej(db, "Připojovací řetězec:", new TextBox() { Name = "tb_Pripojeni" });
