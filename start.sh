@@ -12,7 +12,7 @@ mono stubs/StubServer/bin/StubServer.exe "$PORT" stubs/data/state &
 STUB=$!
 trap 'kill $STUB 2>/dev/null' EXIT INT TERM
 sleep 2
-export http_proxy="http://127.0.0.1:$PORT" LD_PRELOAD="$PWD/stubs/kernel32/libkernel32.so"
+export http_proxy="http://127.0.0.1:$PORT" LD_PRELOAD="$PWD/stubs/kernel32/libkernel32.so" MONO_THREADS_SUSPEND=preemptive
 if [ -n "$DISPLAY" ]; then
   mono bin/SMSposilac.exe "$@"
 else

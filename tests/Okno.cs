@@ -70,6 +70,8 @@ namespace Tests
             };
             psi.EnvironmentVariables["XDG_CONFIG_HOME"] = config;
             psi.EnvironmentVariables["http_proxy"] = ((WebProxy)WebRequest.DefaultWebProxy).Address.ToString();
+            // Mono's hybrid thread suspension now and then aborts a window process (STATE_BLOCKING).
+            psi.EnvironmentVariables["MONO_THREADS_SUSPEND"] = "preemptive";
             psi.EnvironmentVariables["LD_PRELOAD"] = Path.Combine(global::Tests.Program.Root, "stubs/kernel32/libkernel32.so");
             using (Process p = Process.Start(psi))
             {

@@ -166,8 +166,9 @@ namespace baseUI
 				NastavOdkaz(lnk_Pravy, odkazy.Pravy);
 			}
 
+			// Started minimized: to the tray once the window has been shown.
 			if (Uzivatel.Instance.StartMinimized)
-				WindowState = FormWindowState.Minimized;
+				BeginInvoke((MethodInvoker)delegate { WindowState = FormWindowState.Minimized; Hide(); });
 
 			// Automatic login of the user who asked to be remembered.
 			string auto = osobni.AutoLoginUser;
