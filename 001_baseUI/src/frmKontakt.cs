@@ -108,7 +108,8 @@ namespace baseUI
 		{
 			_kontakt.Jmeno = tb_Jmeno.Text;
 			_kontakt.Prijmeni = tb_Prijmeni.Text;
-			_kontakt.Nick = tb_Nick.Text;
+			// The list names contacts by nick: without one the number stands in, as on import.
+			_kontakt.Nick = tb_Nick.Text.Length > 0 ? tb_Nick.Text : tb_Cislo.Text;
 			_kontakt.Cislo = tb_Cislo.Text;
 			_kontakt.Email = tb_Email.Text;
 			_kontakt.ICQ = tb_ICQ.Text;
