@@ -52,16 +52,30 @@ namespace Tests
 
         static void SpustProces(string trida, string test)
         {
-            // The settings folder (ApplicationData) is a fresh temp folder; the certificates
-            // that trust the stub's CA go along. Files named as the *.config of the tests'
-            // folder are already there, so the program's import of old settings moves none.
+            string config = NovaSlozka();
+            SpustProces(trida, test, config);
+            Directory.Delete(config, true);
+        }
+
+        /// <summary>
+        /// A fresh folder for ApplicationData, whose "SMS posílač Zenrerel" is the settings
+        /// folder; the certificates that trust the stub's CA go along. Files named as the *.config
+        /// of the tests' folder are already there, so the program's import of old settings moves none.
+        /// </summary>
+        public static string NovaSlozka()
+        {
             string config = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
             Kopiruj(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), ".mono"), Path.Combine(config, ".mono"));
             string nastaveni = Directory.CreateDirectory(Path.Combine(config, "SMS posílač Zenrerel")).FullName;
-            string slozka = AppDomain.CurrentDomain.BaseDirectory;
-            foreach (string stary in Directory.GetFiles(slozka, "*.config"))
+            foreach (string stary in Directory.GetFiles(AppDomain.CurrentDomain.BaseDirectory, "*.config"))
                 File.WriteAllText(Path.Combine(nastaveni, Path.GetFileName(stary)), string.Empty);
+            return config;
+        }
 
+        /// <summary>Runs the method test of the class trida in a program process with this ApplicationData folder.</summary>
+        public static void SpustProces(string trida, string test, string config)
+        {
+            string slozka = AppDomain.CurrentDomain.BaseDirectory;
             ProcessStartInfo psi = new ProcessStartInfo("mono", string.Format("\"{0}\" {1} {2}", Path.Combine(slozka, "Tests.exe"), trida, test))
             {
                 UseShellExecute = false,
@@ -84,7 +98,6 @@ namespace Tests
                 }
                 Assert.True(p.ExitCode == 0, vystup + chyby.Result);
             }
-            Directory.Delete(config, true);
         }
 
         static void SpustVlakno()

@@ -1,9 +1,11 @@
 using System;
+using System.Configuration;
 using System.IO;
 using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
 using baseUI;
+using config;
 using core;
 using Stubs;
 using Xunit;
@@ -81,6 +83,47 @@ namespace Tests
                 okno.Odhlasit();
             });
         }
+        /// <summary>
+        /// Three starts on one settings folder, each closed by the window's closing path: the
+        /// auto-login and a gate login saved at the first stay through the next starts and closes.
+        /// </summary>
+        [Fact]
+        public void NastaveniVydrziDalsiStartyAKonce()
+        {
+            string slozka = Okno.NovaSlozka();
+            Okno.SpustProces(GetType().FullName, "PrvniStartUlozPrihlaseni", slozka);
+            Okno.SpustProces(GetType().FullName, "DalsiStartPrihlasiAutomaticky", slozka);
+            Okno.SpustProces(GetType().FullName, "DalsiStartPrihlasiAutomaticky", slozka);
+
+            ExeConfigurationFileMap map = new ExeConfigurationFileMap();
+            map.ExeConfigFilename = Path.Combine(slozka, "SMS posílač Zenrerel", "SMSposilac.exe.config");
+            CPersonalSection osobni = (CPersonalSection)ConfigurationManager.OpenMappedExeConfiguration(map, ConfigurationUserLevel.None).GetSection("personal");
+            Directory.Delete(slozka, true);
+            Assert.Equal("jan@example.cz", osobni.AutoLoginUser);
+            Assert.Equal("heslo1", osobni.Users["jan@example.cz"].Password);
+            Assert.Contains(osobni.Users["jan@example.cz"].Gates.Cast<CWebGateSettings>(), g => g.GateID == 1 && g.Login == "jan@example.cz");
+        }
+
+        public void PrvniStartUlozPrihlaseni()
+        {
+            Okno.Spust(delegate
+            {
+                MainForm okno = Okno.Program;
+                NactiKontakty(() => Assert.True(okno.Prihlasit("jan@example.cz", "heslo1", true)));
+                COperatori.Instance.Brany.ItemByID(1).Login = "jan@example.cz";
+            });
+        }
+
+        public void DalsiStartPrihlasiAutomaticky()
+        {
+            Okno.Spust(delegate
+            {
+                NactiKontakty(() => Assert.NotNull(Okno.Program));
+                Assert.Equal("jan@example.cz", Uzivatel.Instance.Jmeno);
+                Assert.Equal("jan@example.cz", COperatori.Instance.Brany.ItemByID(1).Login);
+            });
+        }
+
         [Fact]
         public void DruheSpusteniPredaParametryAOknoVystoupi()
         {

@@ -145,7 +145,7 @@ namespace baseUI
 
 		public void UlozNastaveni()
 		{
-			_config.Save(ConfigurationSaveMode.Modified);
+			_config.Save(ConfigurationSaveMode.Full);
 		}
 
 		/// <summary>
