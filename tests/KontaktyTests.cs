@@ -102,6 +102,15 @@ namespace Tests
                 Assert.Equal(new Size(20, 10), zpet.Size);
                 Assert.Equal(Color.Red.ToArgb(), zpet.GetPixel(3, 4).ToArgb());
                 Assert.True(File.Exists(Path.Combine(slozka, Kontakt("Fotka").GetFotoFileName())));
+
+                // Logging out disposes the photos: the panel lets go of the contact.
+                Vyber(Kontakt("Fotka"));
+                PictureBox pic = Okno.Prvek<PictureBox>(okno, "pic_Foto");
+                Assert.Same(zpet, pic.Image);
+                okno.Odhlasit();
+                Assert.Null(pic.Image);
+                Assert.Equal("", Okno.Prvek<Label>(okno, "lbl_Kontakt").Text);
+                Assert.False(Okno.Prvek<Button>(okno, "btn_UpravitKontakt").Enabled);
             });
         }
 

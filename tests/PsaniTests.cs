@@ -47,6 +47,18 @@ namespace Tests
                 sablony.Items[0].PerformClick();
                 sablony.Close();
                 Assert.Equal("Prijdu pozde", text.Text);
+
+                // Removing the top line of the scrolled list leaves the rest drawn and in view.
+                Assert.True(okno.PridejPrijemce("+420", "731123456") && okno.PridejPrijemce("+420", "777123456"));
+                prijemci.TopIndex = 2;
+                for (int i = 0; i < 3; i++)
+                {
+                    prijemci.SelectedIndex = prijemci.TopIndex;
+                    Okno.Klikni(okno, "btn_OdebratPrijemce");
+                    Assert.InRange(prijemci.TopIndex, 0, System.Math.Max(0, prijemci.Items.Count - prijemci.ClientSize.Height / prijemci.ItemHeight));
+                    using (Bitmap b = new Bitmap(prijemci.Width, prijemci.Height))
+                        prijemci.DrawToBitmap(b, new Rectangle(Point.Empty, b.Size));
+                }
             });
         }
 

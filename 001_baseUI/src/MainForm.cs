@@ -40,6 +40,8 @@ namespace baseUI
 			lbx_Kontakty.DataSource = Uzivatel.Instance.Kontakty.ContactList;
 			Uzivatel.Instance.Kontakty.ZacatekNacitaniKontaktu += delegate { lbx_Kontakty.Enabled = false; };
 			Uzivatel.Instance.Kontakty.KonecNacitaniKontaktu += delegate { lbx_Kontakty.Enabled = true; Lbx_KontaktySelectedIndexChanged(this, EventArgs.Empty); };
+			// Mono's ListBox raises no selection change when the bound list changes under it.
+			Uzivatel.Instance.Kontakty.ContactList.ListChanged += delegate { Lbx_KontaktySelectedIndexChanged(this, EventArgs.Empty); };
 			Lbx_KontaktySelectedIndexChanged(this, EventArgs.Empty);
 			WebService.Instance.StatusChanged += new EventDelegates.StatusEventHandler(StatusMessage);
 			ObnovPrihlaseni();
@@ -401,7 +403,11 @@ namespace baseUI
 		private void Btn_OdebratPrijemceClick(object sender, EventArgs e)
 		{
 			if (lbx_Prijemci.SelectedIndex >= 0)
+			{
 				lbx_Prijemci.Items.RemoveAt(lbx_Prijemci.SelectedIndex);
+				// Mono's ListBox keeps its top index past the end after a removal.
+				lbx_Prijemci.TopIndex = 0;
+			}
 			ObnovPocitadlo();
 		}
 
@@ -960,7 +966,7 @@ namespace baseUI
 			btn_SmazatKontakt = Tlacitko(pnl_Tlacitka, "Smazat", "btn_SmazatKontakt", 3, 30, Btn_SmazatKontaktClick);
 			btn_PoslatKontaktu = Tlacitko(pnl_Tlacitka, "Napsat", "btn_PoslatKontaktu", 81, 30, Btn_PoslatKontaktuClick);
 			Panel pnl_Detail = new Panel() { Dock = DockStyle.Bottom, Size = new Size(230, 100) };
-			pic_Foto = new PictureBox() { Location = new Point(3, 3), Size = new Size(64, 64), SizeMode = PictureBoxSizeMode.Zoom, BorderStyle = BorderStyle.FixedSingle };
+			pic_Foto = new PictureBox() { Name = "pic_Foto", Location = new Point(3, 3), Size = new Size(64, 64), SizeMode = PictureBoxSizeMode.Zoom, BorderStyle = BorderStyle.FixedSingle };
 			lbl_Kontakt = new Label() { Name = "lbl_Kontakt", Location = new Point(72, 3), Size = new Size(150, 60), Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right };
 			pic_ICQ = new PictureBox() { Name = "pic_ICQ", Location = new Point(3, 72), Size = new Size(24, 18), SizeMode = PictureBoxSizeMode.Zoom, Cursor = Cursors.Hand };
 			pic_Skype = new PictureBox() { Name = "pic_Skype", Location = new Point(32, 72), Size = new Size(24, 18), SizeMode = PictureBoxSizeMode.Zoom, Cursor = Cursors.Hand };
