@@ -1,5 +1,6 @@
 using System;
 using System.Configuration;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Threading;
@@ -193,6 +194,16 @@ namespace Tests
             }
         }
 
+        /// <summary>Clicks these screen points one after another, as the user's mouse (xdotool).</summary>
+        static void Mys(params Point[] body)
+        {
+            foreach (Point b in body)
+            {
+                Thread.Sleep(700);
+                System.Diagnostics.Process.Start("xdotool", string.Format("mousemove {0} {1} click 1", b.X, b.Y)).WaitForExit();
+            }
+        }
+
         static string[] SkupinyNaServeru()
         {
             return WebService.Instance.LoadCGroupList().Select(g => g.Nazev).ToArray();
@@ -211,10 +222,14 @@ namespace Tests
                     Okno.Dialog("Nová skupina kontaktů", d =>
                     {
                         Okno.Prvek<TextBox>(d, "tb_Nazev").Text = "Sousedé";
-                        Okno.Prvek<Button>(d, "btn_OK").PerformClick();
+                        // The icon and OK chosen with the mouse, through the dialog's message loop.
+                        Control ikona = Okno.Prvek<Control>(d, "btn_Image");
+                        Point bunka = ikona.PointToScreen(new Point(24 * 3 / 2, ikona.Height + 24 / 2));
+                        Point ok = Okno.Prvek<Button>(d, "btn_OK").PointToScreen(new Point(10, 10));
+                        new Thread(() => Mys(ikona.PointToScreen(new Point(10, 10)), bunka, ok)).Start();
                     });
                     Okno.Prvek<Button>(f, "btn_Pridat").PerformClick();
-                    Assert.Contains("Sousedé", SkupinyNaServeru());
+                    Assert.Equal(1, WebService.Instance.LoadCGroupList().Single(g => g.Nazev == "Sousedé").IconIndex);
 
                     seznam.SelectedItem = Uzivatel.Instance.Kontakty.Skupiny.Single(g => g.Nazev == "Sousedé");
                     Okno.Dialog("Upravit skupinu kontaktů", d =>

@@ -20,6 +20,8 @@ namespace designSupport.ImageSelection
         private int _columns = 4;
         private int _rows = 3;
         private int _selectedImageIndex = -1;
+        // One picker for the button's life: Mono's message loop still reads a closed drop-down.
+        private ImagePicker _picker;
 
         #region Properties
 
@@ -70,7 +72,11 @@ namespace designSupport.ImageSelection
         {
             base.OnClick(e);
             if (ImageList != null && ImageList.Images.Count > 0)
-                new ImagePicker(this).Show();
+            {
+                if (_picker == null)
+                    _picker = new ImagePicker(this);
+                _picker.Show();
+            }
         }
 
         protected override void OnPaint(PaintEventArgs e)
@@ -107,7 +113,6 @@ namespace designSupport.ImageSelection
         internal ImagePicker(ImageSelectionButton button)
         {
             _button = button;
-            _hot = button.SelectedImageIndex;
             SetStyle(ControlStyles.OptimizedDoubleBuffer | ControlStyles.AllPaintingInWmPaint, true);
             BackColor = SystemColors.Window;
             _cell = button.ImageList.ImageSize + new Size(2 * OKRAJ, 2 * OKRAJ);
@@ -118,11 +123,12 @@ namespace designSupport.ImageSelection
             _dropDown = new ToolStripDropDown();
             _dropDown.Padding = Padding.Empty;
             _dropDown.Items.Add(host);
-            _dropDown.Closed += delegate { _dropDown.Dispose(); };
+            button.Disposed += delegate { _dropDown.Dispose(); };
         }
 
         internal void Show()
         {
+            _hot = _button.SelectedImageIndex;
             _dropDown.Show(_button, 0, _button.Height);
         }
 
