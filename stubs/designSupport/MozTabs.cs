@@ -192,11 +192,13 @@ namespace designSupport.MozTabs
     {
         private Image _icon;
 
+        /// <summary>Content taller or wider than the page scrolls.</summary>
         public MozTab()
         {
+            AutoScroll = true;
         }
 
-        public MozTab(string text, Image icon)
+        public MozTab(string text, Image icon) : this()
         {
             Text = text;
             _icon = icon;
