@@ -12,8 +12,8 @@ namespace Stubs
 {
     public class Komunikatory
     {
-        /// <summary>A transparent 1×1 GIF.</summary>
-        private static readonly byte[] PRAZDNY_OBRAZEK = Convert.FromBase64String("R0lGODlhAQABAIAAAAAAAP///yH5BAEAAAAALAAAAAABAAEAAAIBRAA7");
+        /// <summary>A transparent 16×16 GIF, the size of a status icon.</summary>
+        private static readonly byte[] PRAZDNY_OBRAZEK = Convert.FromBase64String("R0lGODlhEAAQAPAAAAAAAAAAACH5BAEAAAAALAAAAAAQABAAAAIOhI+py+0Po5y02ouzPgUAOw==");
 
         private readonly string _souborMistnosti;
 
