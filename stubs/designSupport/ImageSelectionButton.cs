@@ -20,7 +20,7 @@ namespace designSupport.ImageSelection
         private int _columns = 4;
         private int _rows = 3;
         private int _selectedImageIndex = -1;
-        // One picker for the button's life: Mono's message loop still reads a closed drop-down.
+        // One picker for the window's life: Mono's message loop still reads a closed drop-down.
         private ImagePicker _picker;
 
         #region Properties
@@ -79,6 +79,18 @@ namespace designSupport.ImageSelection
             }
         }
 
+        /// <summary>
+        /// The picker goes with the button's window (a closed dialog): Mono's finalizer fails on
+        /// the buffer of a drop-down left undisposed.
+        /// </summary>
+        protected override void OnHandleDestroyed(EventArgs e)
+        {
+            base.OnHandleDestroyed(e);
+            if (_picker != null)
+                _picker.DisposeDropDown();
+            _picker = null;
+        }
+
         protected override void OnPaint(PaintEventArgs e)
         {
             PushButtonState state = !Enabled ? PushButtonState.Disabled
@@ -123,7 +135,11 @@ namespace designSupport.ImageSelection
             _dropDown = new ToolStripDropDown();
             _dropDown.Padding = Padding.Empty;
             _dropDown.Items.Add(host);
-            button.Disposed += delegate { _dropDown.Dispose(); };
+        }
+
+        internal void DisposeDropDown()
+        {
+            _dropDown.Dispose();
         }
 
         internal void Show()
