@@ -39,8 +39,9 @@ namespace baseUI
 			_kontrolniKodManager = new CKontrolniKodManager();
 			lbx_Kontakty.DataSource = Uzivatel.Instance.Kontakty.ContactList;
 			Uzivatel.Instance.Kontakty.ZacatekNacitaniKontaktu += delegate { lbx_Kontakty.Enabled = false; };
-			Uzivatel.Instance.Kontakty.KonecNacitaniKontaktu += delegate { lbx_Kontakty.Enabled = true; Lbx_KontaktySelectedIndexChanged(this, EventArgs.Empty); };
-			// Mono's ListBox raises no selection change when the bound list changes under it.
+			Uzivatel.Instance.Kontakty.KonecNacitaniKontaktu += delegate { lbx_Kontakty.Enabled = true; };
+			// Mono's ListBox raises no selection change when the bound list changes under it (the
+			// loaded contacts come with one ListChanged).
 			Uzivatel.Instance.Kontakty.ContactList.ListChanged += delegate { Lbx_KontaktySelectedIndexChanged(this, EventArgs.Empty); };
 			Lbx_KontaktySelectedIndexChanged(this, EventArgs.Empty);
 			WebService.Instance.StatusChanged += new EventDelegates.StatusEventHandler(StatusMessage);
