@@ -209,9 +209,22 @@ namespace Tests
             return WebService.Instance.LoadCGroupList().Select(g => g.Nazev).ToArray();
         }
 
+        /// <summary>
+        /// In a group dialog: the icon of this column of the picker's first row, then this button,
+        /// chosen with the mouse through the dialog's message loop.
+        /// </summary>
+        static void IkonaMysi(Form d, int sloupec, string tlacitko)
+        {
+            Control ikona = Okno.Prvek<Control>(d, "btn_Image");
+            Point bunka = ikona.PointToScreen(new Point(24 * sloupec + 24 / 2, ikona.Height + 24 / 2));
+            Point konec = Okno.Prvek<Button>(d, tlacitko).PointToScreen(new Point(10, 10));
+            new Thread(() => Mys(ikona.PointToScreen(new Point(10, 10)), bunka, konec)).Start();
+        }
+
         [Fact]
         public void SkupinyPridatPrejmenovatSmazat()
         {
+            Point text = Point.Empty;
             Okno.Spust(delegate
             {
                 MainForm okno = Okno.Program;
@@ -222,16 +235,17 @@ namespace Tests
                     Okno.Dialog("Nová skupina kontaktů", d =>
                     {
                         Okno.Prvek<TextBox>(d, "tb_Nazev").Text = "Sousedé";
-                        // The icon and OK chosen with the mouse, through the dialog's message loop.
-                        Control ikona = Okno.Prvek<Control>(d, "btn_Image");
-                        Point bunka = ikona.PointToScreen(new Point(24 * 3 / 2, ikona.Height + 24 / 2));
-                        Point ok = Okno.Prvek<Button>(d, "btn_OK").PointToScreen(new Point(10, 10));
-                        new Thread(() => Mys(ikona.PointToScreen(new Point(10, 10)), bunka, ok)).Start();
+                        IkonaMysi(d, 1, "btn_OK");
                     });
                     Okno.Prvek<Button>(f, "btn_Pridat").PerformClick();
                     Assert.Equal(1, WebService.Instance.LoadCGroupList().Single(g => g.Nazev == "Sousedé").IconIndex);
 
                     seznam.SelectedItem = Uzivatel.Instance.Kontakty.Skupiny.Single(g => g.Nazev == "Sousedé");
+                    // Storno after an icon chosen with the mouse (Storno lies where the picker was).
+                    Okno.Dialog("Upravit skupinu kontaktů", d => IkonaMysi(d, 2, "btn_Storno"));
+                    Okno.Prvek<Button>(f, "btn_Upravit").PerformClick();
+                    Assert.Equal(1, WebService.Instance.LoadCGroupList().Single(g => g.Nazev == "Sousedé").IconIndex);
+
                     Okno.Dialog("Upravit skupinu kontaktů", d =>
                     {
                         Okno.Prvek<TextBox>(d, "tb_Nazev").Text = "Sousedi";
@@ -249,8 +263,19 @@ namespace Tests
                 Okno.Klikni(okno, "mi_Skupiny");
                 Assert.DoesNotContain("Sousedi", SkupinyNaServeru());
                 Assert.DoesNotContain(Uzivatel.Instance.Kontakty.Skupiny, g => g.Nazev == "Sousedi");
-                okno.Odhlasit();
+                text = Okno.Prvek<TextBox>(okno, "tb_Text").PointToScreen(new Point(10, 10));
             });
+            if (Okno.VProgramu)
+            {
+                // The main window's own message loop then takes the user's click and key.
+                Mys(text);
+                System.Diagnostics.Process.Start("xdotool", "type a").WaitForExit();
+                Okno.Spust(delegate
+                {
+                    Okno.Cekej(() => Okno.Prvek<TextBox>(Okno.Program, "tb_Text").Text == "a");
+                    Okno.Program.Odhlasit();
+                });
+            }
         }
 
         [Fact]

@@ -20,7 +20,7 @@ namespace designSupport.ImageSelection
         private int _columns = 4;
         private int _rows = 3;
         private int _selectedImageIndex = -1;
-        // One picker for the window's life: Mono's message loop still reads a closed drop-down.
+        // One picker for the window's life, disposed with it.
         private ImagePicker _picker;
 
         #region Properties
@@ -118,7 +118,7 @@ namespace designSupport.ImageSelection
         private const int OKRAJ = 4;
 
         private ImageSelectionButton _button;
-        private ToolStripDropDown _dropDown;
+        private PickerDropDown _dropDown;
         private Size _cell;
         private int _hot;
 
@@ -132,7 +132,7 @@ namespace designSupport.ImageSelection
             ToolStripControlHost host = new ToolStripControlHost(this);
             host.Margin = Padding.Empty;
             host.Padding = Padding.Empty;
-            _dropDown = new ToolStripDropDown();
+            _dropDown = new PickerDropDown();
             _dropDown.Padding = Padding.Empty;
             _dropDown.Items.Add(host);
         }
@@ -184,6 +184,20 @@ namespace designSupport.ImageSelection
         {
             base.OnMouseUp(e);
             Choose(e.X / _cell.Width, e.Y / _cell.Height);
+        }
+
+        /// <summary>
+        /// The picker's drop-down. Under Mono, Close leaves a drop-down the message loop's keyboard
+        /// capture until a click outside the place where it was, and the loop reads it then, even
+        /// disposed with the button's window: closed, it lets the capture go as a clicked item does.
+        /// </summary>
+        private class PickerDropDown : ToolStripDropDown
+        {
+            protected override void OnClosed(ToolStripDropDownClosedEventArgs e)
+            {
+                base.OnClosed(e);
+                OnItemClicked(new ToolStripItemClickedEventArgs(Items[0]));
+            }
         }
 
         protected override void OnPaint(PaintEventArgs e)
