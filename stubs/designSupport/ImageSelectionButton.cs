@@ -20,8 +20,6 @@ namespace designSupport.ImageSelection
         private int _columns = 4;
         private int _rows = 3;
         private int _selectedImageIndex = -1;
-        // One picker for the window's life, disposed with it.
-        private ImagePicker _picker;
 
         #region Properties
 
@@ -72,23 +70,7 @@ namespace designSupport.ImageSelection
         {
             base.OnClick(e);
             if (ImageList != null && ImageList.Images.Count > 0)
-            {
-                if (_picker == null)
-                    _picker = new ImagePicker(this);
-                _picker.Show();
-            }
-        }
-
-        /// <summary>
-        /// The picker goes with the button's window (a closed dialog): Mono's finalizer fails on
-        /// the buffer of a drop-down left undisposed.
-        /// </summary>
-        protected override void OnHandleDestroyed(EventArgs e)
-        {
-            base.OnHandleDestroyed(e);
-            if (_picker != null)
-                _picker.DisposeDropDown();
-            _picker = null;
+                new ImagePicker(this).Show();
         }
 
         protected override void OnPaint(PaintEventArgs e)
@@ -125,6 +107,7 @@ namespace designSupport.ImageSelection
         internal ImagePicker(ImageSelectionButton button)
         {
             _button = button;
+            _hot = button.SelectedImageIndex;
             SetStyle(ControlStyles.OptimizedDoubleBuffer | ControlStyles.AllPaintingInWmPaint, true);
             BackColor = SystemColors.Window;
             _cell = button.ImageList.ImageSize + new Size(2 * OKRAJ, 2 * OKRAJ);
@@ -135,16 +118,11 @@ namespace designSupport.ImageSelection
             _dropDown = new PickerDropDown();
             _dropDown.Padding = Padding.Empty;
             _dropDown.Items.Add(host);
-        }
-
-        internal void DisposeDropDown()
-        {
-            _dropDown.Dispose();
+            _dropDown.Closed += delegate { _dropDown.Dispose(); };
         }
 
         internal void Show()
         {
-            _hot = _button.SelectedImageIndex;
             _dropDown.Show(_button, 0, _button.Height);
         }
 
@@ -189,14 +167,14 @@ namespace designSupport.ImageSelection
         /// <summary>
         /// The picker's drop-down. Under Mono, Close leaves a drop-down the message loop's keyboard
         /// capture until a click outside the place where it was, and the loop reads it then, even
-        /// disposed with the button's window: closed, it lets the capture go as a clicked item does.
+        /// disposed: closed, it lets the capture go as a clicked item does, before it is disposed.
         /// </summary>
         private class PickerDropDown : ToolStripDropDown
         {
             protected override void OnClosed(ToolStripDropDownClosedEventArgs e)
             {
-                base.OnClosed(e);
                 OnItemClicked(new ToolStripItemClickedEventArgs(Items[0]));
+                base.OnClosed(e);
             }
         }
 
