@@ -37,13 +37,13 @@ namespace Tests
         }
 
         [Theory]
-        [InlineData(1, "park.vodafone.cz", "jan@example.cz", "park1", "777123456")]
-        [InlineData(2, "samoobsluha2.vodafone.cz", "777123456", "muj1", "608111222")]
-        [InlineData(8, "www.t-mobile.sk", "jan.tm", "tzones1", "903123456")]
+        [InlineData(1, "park.vodafone.cz", "eva+sms@example.cz", "a&b=c?d+e%f", "777123456")]
+        [InlineData(2, "samoobsluha2.vodafone.cz", "608000111", "m&1=2?+%", "608111222")]
+        [InlineData(8, "www.t-mobile.sk", "eva&tm=1", "t&z=1?+%", "903123456")]
         [InlineData(11, "smsgateapi.sluzba.cz", "jan.sluzba", "sluzba1", "777654321")]
         public void BranaOdesleZpravuPresStrankyOperatora(int id, string server, string login, string heslo, string cislo)
         {
-            string text = "Ahoj světe, brána " + id + " (čaj) už jede";
+            string text = "Ahoj světe, brána " + id + " (čaj) už jede: 1+1=2 & 50% #ano?";
             CWebovaBrana brana = Brana(id, login, heslo, cislo, text);
 
             Assert.True(brana.Odesli(new BackgroundWorker()));

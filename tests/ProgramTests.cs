@@ -258,6 +258,23 @@ namespace Tests
                     seznam.SelectedItem = Uzivatel.Instance.Kontakty.Skupiny.Single(g => g.Nazev == "Sousedi");
                     Okno.Dialog("Odstranit skupinu kontaktů", d => Okno.Prvek<Button>(d, "btn_OK").PerformClick());
                     Okno.Prvek<Button>(f, "btn_Smazat").PerformClick();
+
+                    // Deleted with its contacts: the address book loads again and the list follows.
+                    Okno.Dialog("Nová skupina kontaktů", d =>
+                    {
+                        Okno.Prvek<TextBox>(d, "tb_Nazev").Text = "Kolegové";
+                        Okno.Prvek<Button>(d, "btn_OK").PerformClick();
+                    });
+                    Okno.Prvek<Button>(f, "btn_Pridat").PerformClick();
+                    seznam.SelectedItem = Uzivatel.Instance.Kontakty.Skupiny.Single(g => g.Nazev == "Kolegové");
+                    Okno.Dialog("Odstranit skupinu kontaktů", d =>
+                    {
+                        Okno.Prvek<RadioButton>(d, "rbVymazat").Checked = true;
+                        Okno.Prvek<Button>(d, "btn_OK").PerformClick();
+                    });
+                    NactiKontakty(() => Okno.Prvek<Button>(f, "btn_Smazat").PerformClick());
+                    Assert.DoesNotContain("Kolegové", SkupinyNaServeru());
+                    Assert.DoesNotContain(seznam.Items.Cast<CKontaktGroup>(), g => g.Nazev == "Kolegové");
                     f.Close();
                 });
                 Okno.Klikni(okno, "mi_Skupiny");

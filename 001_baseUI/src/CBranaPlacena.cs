@@ -35,8 +35,8 @@ namespace baseUI {
                 // A leading plus in the recipient becomes "00", so "+420123" is sent as
                 // "00420123".
                 PlacenaZpravaAlias message = WebService.Instance.PosliPlacenouSDorucenkou(Prijemce.Replace(PLUS,ZEROS), OdesilanaCast);
-                // Only Chyba ends the send; the three pause states fall through after pausing and
-                // the part's ID is still recorded.
+                // Chyba ends the send; the three pause states throw from Pozastavit, so their part
+                // is neither recorded nor counted as sent.
                 switch (message.Stav) {
                     case StavOdeslaniZpravy.Chyba:
                         return false;

@@ -936,8 +936,10 @@ namespace baseUI
 
 		void bgw_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
 		{
-			// cross-thread operations
-			_sc.Send(delegate { OnKonecNacitaniKontaktu((List<CKontakt>)e.Result); }, null);
+			// cross-thread operations; a failed load is reported and ends like a failed group list
+			if (e.Error != null)
+				MainForm.Instance.StatusMessage(UdalostTyp.Chyba, "Kontakty se nepodařilo načíst: " + e.Error.Message);
+			_sc.Send(delegate { OnKonecNacitaniKontaktu(e.Error == null ? (List<CKontakt>)e.Result : null); }, null);
 		}
 
 		void bgw_DoWork(object sender, DoWorkEventArgs e)

@@ -47,11 +47,9 @@ namespace baseUI
 		/// <returns>Bitmapa</returns>
 		public static Bitmap GetBitmap(string resourceName,Assembly assembly)
 		{
-			// Use this overload for resources embedded in another assembly.
-			using(Stream stream = assembly.GetManifestResourceStream(resourceName))
-			{
-				return new Bitmap(stream);
-			}
+			// Use this overload for resources embedded in another assembly. The stream stays
+			// open, because GDI+ may read from it for as long as the bitmap lives.
+			return new Bitmap(assembly.GetManifestResourceStream(resourceName));
 		}
 		/// <summary>
 		/// Metoda vrací obrázek ze vloženého zdroje
@@ -60,10 +58,8 @@ namespace baseUI
 		/// <returns>Obrázek</returns>
 		public static Image GetImage(string resourceName)
 		{
-			using(Stream stream = _asm.GetManifestResourceStream(resourceName))
-			{
-				return Image.FromStream(stream);
-			}
+			// The stream stays open for the image's lifetime, as GetAnimatedImage explains.
+			return Image.FromStream(_asm.GetManifestResourceStream(resourceName));
 		}
 
 		/// <summary>

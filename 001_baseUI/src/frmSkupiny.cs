@@ -130,8 +130,19 @@ namespace baseUI
 					if (WebService.Instance.SmazSkupinuKontaktu(platna.ID))
 					{
 						// This branch changes no local contact or group directly. It relies on
-						// Kontakty.NactiSe instead.
+						// Kontakty.NactiSe instead, which empties the groups and refills them in the
+						// background; the list box is reset now and again when loading ends.
+						EventHandler nacteno = null;
+						nacteno = delegate
+						{
+							Uzivatel.Instance.Kontakty.KonecNacitaniKontaktu -= nacteno;
+							if (IsDisposed) return;
+							this.bsrc_Skupiny.ResetBindings(false);
+							ObnovTlacitka();
+						};
+						Uzivatel.Instance.Kontakty.KonecNacitaniKontaktu += nacteno;
 						Uzivatel.Instance.Kontakty.NactiSe();
+						this.bsrc_Skupiny.ResetBindings(false);
 						ObnovTlacitka();
 					}
 					else

@@ -1,6 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.Text.RegularExpressions;
+using System.Web;
 
 using core;
 
@@ -109,7 +110,7 @@ namespace CZVodafone
 			page = cws.GetPage(string.Empty);
 			if (bgw.CancellationPending)
 				return false;
-			page = cws.GetPage(PAGE_LOGIN, string.Format(PAGE_LOGIN_PARAMETERS, _login, _pass));
+			page = cws.GetPage(PAGE_LOGIN, string.Format(PAGE_LOGIN_PARAMETERS, HttpUtility.UrlEncode(_login), HttpUtility.UrlEncode(_pass)));
 			if (bgw.CancellationPending)
 				return false;
 			// A wrong password only pauses via Pozastavit; the form lookups below still run on the
@@ -141,7 +142,7 @@ namespace CZVodafone
 			// so later requests on this instance go without them.
 			cws.Headers.Add("Wicket-ajax", "true");
 			cws.Headers.Add("Wicket-FocusedElementId", buttonID);
-			page = cws.GetPage(page_url, string.Format(PAGE_SEND_PARAMETERS, _prijemce, OdesilanaCast));
+			page = cws.GetPage(page_url, string.Format(PAGE_SEND_PARAMETERS, _prijemce, HttpUtility.UrlEncode(OdesilanaCast)));
 			cws.Headers.Clear();
 			// Success is decided only by the confirmation text in the response; any other page
 			// counts as not sent.

@@ -1,6 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.Text.RegularExpressions;
+using System.Web;
 
 using core;
 
@@ -111,7 +112,7 @@ namespace CZVodafone
 			page = cws.GetPage(string.Empty);
 			if (bgw.CancellationPending)
 				return false;
-			page = cws.GetPage(PAGE_LOGIN, string.Format(PAGE_LOGIN_PARAMETERS, _login, _pass));
+			page = cws.GetPage(PAGE_LOGIN, string.Format(PAGE_LOGIN_PARAMETERS, HttpUtility.UrlEncode(_login), HttpUtility.UrlEncode(_pass)));
 			if (bgw.CancellationPending)
 				return false;
 			// Wrong password and any warning box after login pause sending; the composer page is
@@ -152,9 +153,8 @@ namespace CZVodafone
 			page = cws.GetPage(PAGE_COMPOSER, string.Format(PAGE_NAHLED_PARAMETERS, _prijemce));
 			if (bgw.CancellationPending)
 				return false;
-			// The message is posted without further encoding; the confirm request then completes
-			// the send.
-			page = cws.GetPage(PAGE_COMPOSER, string.Format(PAGE_SEND_PARAMETERS, OdesilanaCast, chars, rest, fields, count));
+			// The message is posted URL-encoded; the confirm request then completes the send.
+			page = cws.GetPage(PAGE_COMPOSER, string.Format(PAGE_SEND_PARAMETERS, HttpUtility.UrlEncode(OdesilanaCast), chars, rest, fields, count));
 
 			if (bgw.CancellationPending)
 				return false;

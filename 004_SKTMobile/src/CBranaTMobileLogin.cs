@@ -1,6 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.Text.RegularExpressions;
+using System.Web;
 using core;
 
 namespace SKTMobile
@@ -44,7 +45,7 @@ namespace SKTMobile
 	    output = ws.GetPage("/sk/!pages.get", "id=140802");
 	    // Cancellation is checked between requests; a cancelled send returns false.
 	    if (bgw.CancellationPending) { return false; }
-	    output = ws.GetPage("/sk/!pages.LogIn", "id=140802&page=&name=" + _login + "&passwd=" + _pass + "&imageField.x=41&imageField.y=8");
+	    output = ws.GetPage("/sk/!pages.LogIn", "id=140802&page=&name=" + HttpUtility.UrlEncode(_login) + "&passwd=" + HttpUtility.UrlEncode(_pass) + "&imageField.x=41&imageField.y=8");
 	    if (bgw.CancellationPending) { return false; }
 	    // A wrong login is recognised only by this Slovak text in the returned page.
 	    if (output.IndexOf("Nesprávne meno alebo heslo!") > -1) Pozastavit("Špatné jméno nebo heslo do T-Zones");
@@ -52,7 +53,7 @@ namespace SKTMobile
 	    // Over 160 characters, the text counts in parts of 156, since the gateway adds 4
 	    // characters per part: 400 characters give ceil(400/156) = 3 SMS; up to 160 gives 1.
 	    int pocetSMS = odesilaLen > ZobrazMaxPocetZnakuVSMS ? (int)Math.Ceiling((double)odesilaLen / (double)(ZobrazMaxPocetZnakuVSMS - PocetZnakuBranaPridaViceSMS)) : 1;
-	    output = ws.GetPage("/sk/!sms_web.send_sms2", "?VERROR=No&ZIP=N&SEND_TIME=&PERIOD=&SMSID=&FLASH=off&SMSMsgLen=114&SMScount=" + pocetSMS + "&MSG_TEXT=" + this.OdesilanaCast + "&CODE=&IARCHIVE=YES&ID=140802&PAGE=1&SENDER=on&ADDR=" + _prijemce + "&ID=140802&PAGE=1&ODOSLAT.x=42&ODOSLAT.y=11");
+	    output = ws.GetPage("/sk/!sms_web.send_sms2", "?VERROR=No&ZIP=N&SEND_TIME=&PERIOD=&SMSID=&FLASH=off&SMSMsgLen=114&SMScount=" + pocetSMS + "&MSG_TEXT=" + HttpUtility.UrlEncode(this.OdesilanaCast) + "&CODE=&IARCHIVE=YES&ID=140802&PAGE=1&SENDER=on&ADDR=" + _prijemce + "&ID=140802&PAGE=1&ODOSLAT.x=42&ODOSLAT.y=11");
 	    Regex regex = new Regex(@"<p class=""error"">(.*?)</p>", RegexOptions.None);
 	    Match match = regex.Match(output);
 	    // The text of the portal's first error paragraph becomes the pause reason.

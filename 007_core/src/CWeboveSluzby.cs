@@ -389,15 +389,16 @@ namespace core
                 int loop1, loop2;
 				byte[] content;
 				StringBuilder parameterSource = new StringBuilder();
-				// These delimiters are copied unchanged while the text between them is
-				// URL-encoded, so callers pass raw, unencoded values.
+				// These delimiters are copied unchanged while the text between them is decoded
+				// and URL-encoded again, so the fixed names and values may stay raw and callers
+				// pass the values they insert URL-encoded (a raw "&" or "=" would split them).
 				char[] charsToSearch = new char[] { '?', '=', '&' };
 
 				loop1 = 0;
 				bool foundLastEQ = true;
-				// Example: "a=x y&b=1" becomes "a=x+y&b=1", because "a", "x y", "b" and "1" are
-				// encoded one by one and each "=" or "&" is copied. Input ending in a delimiter
-				// stops when loop1 reaches the length.
+				// Example: "a=x y&b=1%262" becomes "a=x+y&b=1%262", because "a", "x y", "b" and
+				// "1%262" are encoded one by one and each "=" or "&" is copied. Input ending in a
+				// delimiter stops when loop1 reaches the length.
 				while (foundLastEQ && loop1 < parameters.Length)
 				{
 					// Index of the next delimiter at or after loop1, or -1 when only the last
@@ -405,11 +406,11 @@ namespace core
 					loop2 = parameters.IndexOfAny(charsToSearch, loop1);
 					if (loop2 == -1)
 					{
-						parameterSource.Append(System.Web.HttpUtility.UrlEncode(parameters.Substring(loop1, parameters.Length - loop1)));
+						parameterSource.Append(System.Web.HttpUtility.UrlEncode(System.Web.HttpUtility.UrlDecode(parameters.Substring(loop1, parameters.Length - loop1))));
 						foundLastEQ = false;
 						break;
 					}
-					parameterSource.Append(System.Web.HttpUtility.UrlEncode(parameters.Substring(loop1, loop2 - loop1)));
+					parameterSource.Append(System.Web.HttpUtility.UrlEncode(System.Web.HttpUtility.UrlDecode(parameters.Substring(loop1, loop2 - loop1))));
 					parameterSource.Append(parameters.Substring(loop2, 1));
 					loop1 = loop2 + 1;
 				}

@@ -67,15 +67,14 @@ namespace baseUI.win32
 		{
 			get
 			{
-				// The count rises before the compare, so index 1 returns the first channel in
-				// hashtable order; 0, negatives and indexes past the count return null.
+				// Index 0 returns the first channel in hashtable order; negatives and indexes
+				// past the last channel return null.
 				int cnt = 0;
 				CopyDataChannel result = null;
 
 				foreach(CopyDataChannel ch in Dictionary.Values)
 				{
-					cnt++;
-					if (cnt == index)
+					if (cnt++ == index)
 					{
 						result = ch;
 						break;

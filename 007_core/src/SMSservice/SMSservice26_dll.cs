@@ -14,7 +14,7 @@ namespace SMSservice {
     public class SMSservice26 : System.Web.Services.Protocols.SoapHttpClientProtocol {
         
         public SMSservice26() {
-            this.Url = "http://sms-gateway.example/SMSservice26.asmx";
+            this.Url = "https://sms-gateway.example/SMSservice26.asmx";
         }
         
         [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://sms-gateway.example/SMSservice26/ErrorMessageLogged", RequestNamespace="http://sms-gateway.example/SMSservice26", ResponseNamespace="http://sms-gateway.example/SMSservice26", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
