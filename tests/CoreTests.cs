@@ -41,6 +41,13 @@ namespace Tests
             Assert.Equal(new[] { "1/2 " + text.Substring(0, 156), "2/2 " + text.Substring(156) }, brana.Casti);
             Assert.Equal(2, brana.PocetCastiZpravyZobraz);
             Assert.Equal(2, brana.OdeslanoCastiZobraz);
+
+            // A last part that fits the upload only without its "1/3 " is cut once more.
+            brana.Casti.Clear();
+            brana.Zprava = new string('C', 156 + 158);
+            brana.Odesli(null);
+            Assert.Equal(3, brana.Casti.Count);
+            Assert.All(brana.Casti, c => Assert.True(c.Length <= 160, c));
         }
 
         [Fact]
@@ -83,6 +90,8 @@ namespace Tests
 
             tmobile.Prefixy = "601; 602,603";
             Assert.True(tmobile.JeMeCislo("602000000"));
+            Assert.False(tmobile.JeMeCislo("604000000"));
+            tmobile.Prefixy = "601;;602,";
             Assert.False(tmobile.JeMeCislo("604000000"));
             tmobile.Prefixy = null;
             Assert.False(tmobile.JeMeCislo("602000000"));

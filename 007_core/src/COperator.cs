@@ -26,14 +26,13 @@ namespace core
             {
                 // The calling assembly is that of the code invoking this constructor, normally the
                 // derived operator's constructor, so the logos come from that assembly's embedded
-                // img folder.
+                // img folder. The streams stay open, because GDI+ may read from them for as long
+                // as the logos live.
                 Assembly assembly = Assembly.GetCallingAssembly();
 
-                using (System.IO.Stream stream = assembly.GetManifestResourceStream(assembly.GetName().Name + ".img.logo.png"))
-                    _logo = (System.Drawing.Bitmap)System.Drawing.Image.FromStream(stream);
+                _logo = (System.Drawing.Bitmap)System.Drawing.Image.FromStream(assembly.GetManifestResourceStream(assembly.GetName().Name + ".img.logo.png"));
 
-                using (System.IO.Stream stream = assembly.GetManifestResourceStream(assembly.GetName().Name + ".img.logo16.png"))
-                    _logoSmall = (System.Drawing.Bitmap)System.Drawing.Image.FromStream(stream);
+                _logoSmall = (System.Drawing.Bitmap)System.Drawing.Image.FromStream(assembly.GetManifestResourceStream(assembly.GetName().Name + ".img.logo16.png"));
             }
             catch
             {
@@ -82,8 +81,8 @@ namespace core
         #region publics                        
         /// <summary>
         /// A gateway claim wins first. Then the prefix list is read with spaces removed and ";" or
-        /// "," as separators, so "601; 602,603" gives "601", "602" and "603". An empty entry, as
-        /// from a trailing separator, makes StartsWith match every number.
+        /// "," as separators, so "601; 602,603" gives "601", "602" and "603". Empty entries, as
+        /// from a trailing separator, are dropped.
         /// </summary>
         public bool JeMeCislo(string cislo)
         {
@@ -94,7 +93,7 @@ namespace core
             if (_prefixy == null)
                 return false;
 
-            string[] prefixs = _prefixy.Replace(" ", "").Replace(';', ',').Split(',');
+            string[] prefixs = _prefixy.Replace(" ", "").Replace(';', ',').Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
 
             foreach(string prefix in prefixs)
                 if (cislo.StartsWith(prefix))

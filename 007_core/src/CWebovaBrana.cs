@@ -273,9 +273,10 @@ namespace core
 
             _odesilanaZprava++;
 
-            // The progress message is raised only when ApplicationClass.IsRegistered is true.
+            // The progress message is raised only when ApplicationClass.IsRegistered is true, and
+            // only to a subscribed handler.
             if (ApplicationClass.IsRegistered)
-                StatusBrany(UdalostTyp.Informace, string.Format("Odeslána {0} část zprávy z {1}", string.Join(", ", cisla.ToArray()), PocetCastiZpravyZobraz));
+                Status(UdalostTyp.Informace, string.Format("Odeslána {0} část zprávy z {1}", string.Join(", ", cisla.ToArray()), PocetCastiZpravyZobraz));
         }
 
         /// <summary>
@@ -290,7 +291,9 @@ namespace core
             {
                 while (zprava.Length > 0)
                 {
-                    if (zprava.Length <= MaxZnakuOdeslanychNajednou)
+                    // Every part gets its "i/n " prefix, so a part may fill the upload only up to
+                    // four characters short of it.
+                    if (zprava.Length <= MaxZnakuOdeslanychNajednou - 4)
                     {   
                         cast.Add(zprava);
                         break;
