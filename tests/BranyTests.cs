@@ -1,5 +1,11 @@
+using System;
 using System.ComponentModel;
+using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
 using core;
 using Stubs;
 using Xunit;
@@ -51,6 +57,79 @@ namespace Tests
             Assert.True(brana.JeOdeslanoCele);
             OdeslanaSMS sms = _stub.Stranky.Odeslane.Last();
             Assert.Equal(new[] { server, login, cislo, "1/1 " + text }, new[] { sms.Server, sms.Login, sms.Prijemce, sms.Text });
+        }
+
+        /// <summary>
+        /// A web server of the test on this machine: answers every request with the status line and
+        /// headers, and the body, that odpoved gives for its path; counts the requests.
+        /// </summary>
+        sealed class Server : IDisposable
+        {
+            private readonly TcpListener _listener = new TcpListener(IPAddress.Loopback, 0);
+            public int Pozadavku;
+
+            public Server(Func<string, string[]> odpoved)
+            {
+                _listener.Start();
+                new Thread(() =>
+                {
+                    try
+                    {
+                        while (true)
+                            using (TcpClient klient = _listener.AcceptTcpClient())
+                            {
+                                NetworkStream proud = klient.GetStream();
+                                StreamReader cteni = new StreamReader(proud);
+                                string[] o = odpoved(cteni.ReadLine().Split(' ')[1]);
+                                while (cteni.ReadLine() != "") { }
+                                Interlocked.Increment(ref Pozadavku);
+                                byte[] telo = Encoding.UTF8.GetBytes(o[1]);
+                                byte[] hlava = Encoding.ASCII.GetBytes("HTTP/1.1 " + o[0] + "\r\nContent-Length: " + telo.Length + "\r\nConnection: close\r\n\r\n");
+                                proud.Write(hlava, 0, hlava.Length);
+                                proud.Write(telo, 0, telo.Length);
+                            }
+                    }
+                    catch (SocketException) { }
+                    catch (ObjectDisposedException) { }
+                }) { IsBackground = true }.Start();
+            }
+
+            public string Adresa
+            {
+                get { return "127.0.0.1:" + ((IPEndPoint)_listener.LocalEndpoint).Port; }
+            }
+
+            public void Dispose()
+            {
+                _listener.Stop();
+            }
+        }
+
+        [Fact]
+        public void StrankyWebuBezTypuSKodovanimVUvozovkachAPresmerovanimDokola()
+        {
+            IWebProxy proxy = WebRequest.DefaultWebProxy;
+            WebRequest.DefaultWebProxy = null;
+            try
+            {
+                using (Server server = new Server(cesta =>
+                    cesta == "/bez-typu" ? new[] { "200 OK", "Ahoj" }
+                    : cesta == "/uvozovky" ? new[] { "200 OK\r\nContent-Type: text/html; charset=\"utf-8\"; x=1", "čaj" }
+                    : new[] { "302 Found\r\nLocation: /dokola", "" }))
+                {
+                    CWeboveSluzby web = new CWeboveSluzby() { Protokol = "http://", Server = server.Adresa };
+                    Assert.Equal("Ahoj", web.GetPageGET("/bez-typu"));
+                    // The next relative path goes to the same port.
+                    Assert.Equal("čaj", web.GetPageGET("/uvozovky"));
+
+                    Assert.Throws<WebException>(() => web.GetPageGET("/dokola"));
+                    Assert.InRange(server.Pozadavku, 2, 60);
+                }
+            }
+            finally
+            {
+                WebRequest.DefaultWebProxy = proxy;
+            }
         }
 
         [Theory]

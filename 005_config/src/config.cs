@@ -125,8 +125,8 @@ namespace config
         public void Clear()
         { BaseClear(); }
 
-        public void Remove(string name)
-        { BaseRemove(name); }
+        public void Remove(int operatorID)
+        { BaseRemove(operatorID); }
 
         protected override ConfigurationElement CreateNewElement()
         {
@@ -188,9 +188,9 @@ namespace config
             BaseClear();
         }
 
-        public void Remove(string name)
+        public void Remove(int gateID)
         {
-            BaseRemove(name);
+            BaseRemove(gateID);
         }
 
         protected override ConfigurationElement CreateNewElement()

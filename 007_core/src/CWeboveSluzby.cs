@@ -3,8 +3,9 @@
  * store, the current protocol and host, and the last URL as Referer. Every fetch builds its
  * request through SetStandardRequest and joins relative paths with GetFullPath. The page and image
  * methods turn automatic redirects off, pass Set-Cookie text to SetCookies, and follow a Location
- * header by calling themselves again after NormalizeLocation. Each response overwrites the stored
- * host, so a later relative path goes to the server that answered last.
+ * header by calling themselves again after NormalizeLocation, up to MAX_PRESMEROVANI hops. Each
+ * response overwrites the stored host and port, so a later relative path goes to the server that
+ * answered last. The response is closed however a fetch ends.
  */
 using System;
 using System.Collections.Generic;
@@ -55,6 +56,12 @@ namespace core
         /// </summary>
         private const string FORMAT_FULLPATH = "{0}{1}{2}";
 
+        /// <summary>
+        /// Most Location headers one page or image fetch follows, as many as the framework's own
+        /// redirects; a longer chain, such as a loop, ends with a WebException.
+        /// </summary>
+        private const int MAX_PRESMEROVANI = 50;
+
         #endregion
 
         #region variables
@@ -85,6 +92,11 @@ namespace core
         /// </summary>
         CookieContainer m_Container;
 
+        /// <summary>
+        /// Location headers followed so far in the current page or image fetch.
+        /// </summary>
+        private int _presmerovani;
+
         #endregion
 
         #region public properties
@@ -109,8 +121,8 @@ namespace core
         /// </summary>
         public string Server
         {
-            // Every request overwrites this with the host that answered, so a value set here lasts
-            // only until the next response.
+            // Every request overwrites this with the host (and port) that answered, so a value set
+            // here lasts only until the next response.
             set
             {
                 _server = value;
@@ -243,70 +255,77 @@ namespace core
             // GetResponse throws WebException for error status codes, so nothing below runs and
             // the host and Referer keep their old values.
             adResponse = (HttpWebResponse)webRequest.GetResponse();
-            // The indexer joins all Set-Cookie headers of the response into one comma-separated
-            // string, which SetCookies parses as a list.
-            if (!string.IsNullOrEmpty(adResponse.Headers[HEADER_SET_COOKIE]))
+            try
             {
-                SetCookies(adResponse.Headers[HEADER_SET_COOKIE]);
-            }
-
-            // This runs after SetCookies, so the cookies above were filed under the host held
-            // before this response.
-            _server = adResponse.ResponseUri.Host;
-            _referrer = url;
-
-            // Null when the response has no Location header; a relative value is resolved against
-            // this hop's URL.
-            string newLocation = NormalizeLocation(adResponse.Headers.Get(HEADER_LOCATION), url);
-
-            if (!string.IsNullOrEmpty(newLocation))
-            {
-                //presmerovat jinam
-                adResponse.Close();
-                // Each redirect adds one recursive call with the same safe flag, and the next hop
-                // sends this URL as its Referer.
-                return GetPageGET(newLocation, safe);
-            }
-            else
-            {
-                encoding = adResponse.Headers.Get(HEADER_CONTENT_TYPE);
-                Stream stream = adResponse.GetResponseStream();
-                Encoding systemEncoding = null;
-                // Example: "text/html; charset=UTF-8" leaves "UTF-8" for GetEncoding; with no
-                // charset the encoding stays null and a default is used below.
-                if (encoding.IndexOf(CWeboveSluzby.HEADER_CHARSET) > -1)
+                // The indexer joins all Set-Cookie headers of the response into one comma-separated
+                // string, which SetCookies parses as a list.
+                if (!string.IsNullOrEmpty(adResponse.Headers[HEADER_SET_COOKIE]))
                 {
-                    encoding = encoding.Remove(0, encoding.LastIndexOf(CWeboveSluzby.HEADER_CHARSET) + CWeboveSluzby.HEADER_CHARSET.Length);
-                    systemEncoding = Encoding.GetEncoding(encoding);
+                    SetCookies(adResponse.Headers[HEADER_SET_COOKIE]);
                 }
 
-                if (safe)
+                // This runs after SetCookies, so the cookies above were filed under the host held
+                // before this response.
+                _server = adResponse.ResponseUri.Authority;
+                _referrer = url;
+
+                // Null when the response has no Location header; a relative value is resolved against
+                // this hop's URL.
+                string newLocation = NormalizeLocation(adResponse.Headers.Get(HEADER_LOCATION), url);
+
+                if (!string.IsNullOrEmpty(newLocation))
                 {
-                    // All bytes are read first and decoded at once, falling back to
-                    // Encoding.Default, the system code page, when no charset was given.
-                    byte[] bytes = GetBytesSafe(stream);
-                    sb.Append(systemEncoding != null ? systemEncoding.GetString(bytes) : Encoding.Default.GetString(bytes));
+                    //presmerovat jinam
+                    adResponse.Close();
+                    // Each redirect adds one recursive call with the same safe flag, and the next hop
+                    // sends this URL as its Referer.
+                    if (++_presmerovani > MAX_PRESMEROVANI)
+                        throw new WebException("Příliš mnoho přesměrování: " + url);
+                    return GetPageGET(newLocation, safe);
                 }
                 else
                 {
-                    // Without a charset the StreamReader decodes as UTF-8 unless the body starts
-                    // with a byte order mark naming another encoding.
-                    System.IO.StreamReader objreader = systemEncoding != null ? new System.IO.StreamReader(stream, systemEncoding) : new System.IO.StreamReader(stream);
-                    char[] rdBuffer = new char[256];
-                    int rdcBufferCount;
-                    rdcBufferCount = objreader.Read(rdBuffer, 0, 256);
-                    while (rdcBufferCount > 0)
+                    encoding = adResponse.Headers.Get(HEADER_CONTENT_TYPE) ?? string.Empty;
+                    Stream stream = adResponse.GetResponseStream();
+                    Encoding systemEncoding = null;
+                    // Example: 'text/html; charset="UTF-8"; x=y' leaves UTF-8 for GetEncoding, without
+                    // the quotes and later parameters; with no Content-Type or no charset the encoding
+                    // stays null and a default is used below.
+                    if (encoding.IndexOf(CWeboveSluzby.HEADER_CHARSET) > -1)
                     {
-                        string s = new string(rdBuffer, 0, rdcBufferCount);
-                        sb.Append(s);
-                        rdcBufferCount = objreader.Read(rdBuffer, 0, 256);
+                        encoding = encoding.Remove(0, encoding.LastIndexOf(CWeboveSluzby.HEADER_CHARSET) + CWeboveSluzby.HEADER_CHARSET.Length).Split(';')[0].Trim().Trim('"');
+                        systemEncoding = Encoding.GetEncoding(encoding);
                     }
+
+                    if (safe)
+                    {
+                        // All bytes are read first and decoded at once, falling back to
+                        // Encoding.Default, the system code page, when no charset was given.
+                        byte[] bytes = GetBytesSafe(stream);
+                        sb.Append(systemEncoding != null ? systemEncoding.GetString(bytes) : Encoding.Default.GetString(bytes));
+                    }
+                    else
+                    {
+                        // Without a charset the StreamReader decodes as UTF-8 unless the body starts
+                        // with a byte order mark naming another encoding.
+                        System.IO.StreamReader objreader = systemEncoding != null ? new System.IO.StreamReader(stream, systemEncoding) : new System.IO.StreamReader(stream);
+                        char[] rdBuffer = new char[256];
+                        int rdcBufferCount;
+                        rdcBufferCount = objreader.Read(rdBuffer, 0, 256);
+                        while (rdcBufferCount > 0)
+                        {
+                            string s = new string(rdBuffer, 0, rdcBufferCount);
+                            sb.Append(s);
+                            rdcBufferCount = objreader.Read(rdBuffer, 0, 256);
+                        }
+                    }
+                    return sb.ToString();
                 }
-                if (adResponse != null)
-                {
-                    adResponse.Close();
-                }
-                return sb.ToString();
+            }
+            finally
+            {
+                adResponse.Close();
+                _presmerovani = 0;
             }
         }
 
@@ -436,58 +455,61 @@ namespace core
             }
             
 			adResponse = (HttpWebResponse)webRequest.GetResponse();
-            if (!string.IsNullOrEmpty(adResponse.Headers[HEADER_SET_COOKIE]))
+            try
             {
-                SetCookies(adResponse.Headers[HEADER_SET_COOKIE]);
-            }
-
-            _server = adResponse.ResponseUri.Host;
-            _referrer = url;
-
-            string newLocation = NormalizeLocation(adResponse.Headers.Get(HEADER_LOCATION), url);
-
-            if(!string.IsNullOrEmpty(newLocation))
-            {
-                //presmerovat jinam
-                adResponse.Close();
-                // The redirect target is requested with GET, without the form body or the extra
-                // headers.
-                return GetPageGET(newLocation, safe);
-            }
-            else
-            {
-                encoding = adResponse.Headers.Get(HEADER_CONTENT_TYPE);
-                Stream stream = adResponse.GetResponseStream();
-                Encoding systemEncoding = null;
-                if (encoding.IndexOf(CWeboveSluzby.HEADER_CHARSET) > -1)
+                if (!string.IsNullOrEmpty(adResponse.Headers[HEADER_SET_COOKIE]))
                 {
-                    encoding = encoding.Remove(0, encoding.LastIndexOf(CWeboveSluzby.HEADER_CHARSET) + CWeboveSluzby.HEADER_CHARSET.Length);
-                    systemEncoding = Encoding.GetEncoding(encoding);
+                    SetCookies(adResponse.Headers[HEADER_SET_COOKIE]);
                 }
 
-                if (safe)
+                _server = adResponse.ResponseUri.Authority;
+                _referrer = url;
+
+                string newLocation = NormalizeLocation(adResponse.Headers.Get(HEADER_LOCATION), url);
+
+                if(!string.IsNullOrEmpty(newLocation))
                 {
-                    byte[] bytes = GetBytesSafe(stream);
-                    sb.Append(systemEncoding != null ? systemEncoding.GetString(bytes) : Encoding.Default.GetString(bytes));
+                    //presmerovat jinam
+                    adResponse.Close();
+                    // The redirect target is requested with GET, without the form body or the extra
+                    // headers.
+                    return GetPageGET(newLocation, safe);
                 }
                 else
                 {
-                    System.IO.StreamReader objreader = systemEncoding != null ? new System.IO.StreamReader(stream, systemEncoding) : new System.IO.StreamReader(stream);
-                    char[] rdBuffer = new char[256];
-                    int rdcBufferCount;
-                    rdcBufferCount = objreader.Read(rdBuffer, 0, 256);
-                    while (rdcBufferCount > 0)
+                    encoding = adResponse.Headers.Get(HEADER_CONTENT_TYPE) ?? string.Empty;
+                    Stream stream = adResponse.GetResponseStream();
+                    Encoding systemEncoding = null;
+                    if (encoding.IndexOf(CWeboveSluzby.HEADER_CHARSET) > -1)
                     {
-                        string s = new string(rdBuffer, 0, rdcBufferCount);
-                        sb.Append(s);
-                        rdcBufferCount = objreader.Read(rdBuffer, 0, 256);
+                        encoding = encoding.Remove(0, encoding.LastIndexOf(CWeboveSluzby.HEADER_CHARSET) + CWeboveSluzby.HEADER_CHARSET.Length).Split(';')[0].Trim().Trim('"');
+                        systemEncoding = Encoding.GetEncoding(encoding);
                     }
+
+                    if (safe)
+                    {
+                        byte[] bytes = GetBytesSafe(stream);
+                        sb.Append(systemEncoding != null ? systemEncoding.GetString(bytes) : Encoding.Default.GetString(bytes));
+                    }
+                    else
+                    {
+                        System.IO.StreamReader objreader = systemEncoding != null ? new System.IO.StreamReader(stream, systemEncoding) : new System.IO.StreamReader(stream);
+                        char[] rdBuffer = new char[256];
+                        int rdcBufferCount;
+                        rdcBufferCount = objreader.Read(rdBuffer, 0, 256);
+                        while (rdcBufferCount > 0)
+                        {
+                            string s = new string(rdBuffer, 0, rdcBufferCount);
+                            sb.Append(s);
+                            rdcBufferCount = objreader.Read(rdBuffer, 0, 256);
+                        }
+                    }
+                    return sb.ToString();
                 }
-                if (adResponse != null)
-                {
-                    adResponse.Close();
-                }
-                return sb.ToString();
+            }
+            finally
+            {
+                adResponse.Close();
             }
         }
 
@@ -497,12 +519,12 @@ namespace core
         /// <param name="path">Cesta</param>
         public System.Xml.XmlDocument GetXMLDocument(string path)
         {
-            // Fetches and parses an XML document with GET; the path always goes through
+            // Fetches and parses an XML document with GET; a relative path goes through
             // GetFullPath.
             string url;
             HttpWebResponse adResponse = null;
 
-            url = GetFullPath(path);
+            url = path.StartsWith("http://") || path.StartsWith("https://") ? path : GetFullPath(path);
 
             //ověřování certifikatu
             System.Net.ServicePointManager.ServerCertificateValidationCallback = new System.Net.Security.RemoteCertificateValidationCallback(TrustAllCertificateCallback);
@@ -519,36 +541,38 @@ namespace core
             // itself and the Location check below sees only a final response that still carries
             // one.
             adResponse = (HttpWebResponse)webRequest.GetResponse();
-            // With a CookieContainer on the request, the framework has already stored any cookies
-            // this response set; this line only fills the response's own list.
-            adResponse.Cookies = webRequest.CookieContainer.GetCookies(webRequest.RequestUri);
-            m_Container = webRequest.CookieContainer;
-            _server = adResponse.ResponseUri.Host;
-
-            string newLocation = NormalizeLocation(adResponse.Headers.Get(HEADER_LOCATION), url);
-
-            if (!string.IsNullOrEmpty(newLocation))
+            try
             {
-                //presmerovat jinam
-                adResponse.Close();
-                return GetXMLDocument(newLocation);
+                // With a CookieContainer on the request, the framework has already stored any cookies
+                // this response set; this line only fills the response's own list.
+                adResponse.Cookies = webRequest.CookieContainer.GetCookies(webRequest.RequestUri);
+                m_Container = webRequest.CookieContainer;
+                _server = adResponse.ResponseUri.Authority;
+
+                string newLocation = NormalizeLocation(adResponse.Headers.Get(HEADER_LOCATION), url);
+
+                if (!string.IsNullOrEmpty(newLocation))
+                {
+                    //presmerovat jinam
+                    adResponse.Close();
+                    return GetXMLDocument(newLocation);
+                }
+
+                Stream stream = adResponse.GetResponseStream();
+
+                System.Xml.XmlDocument doc = new System.Xml.XmlDocument();
+                // With no resolver, Load does not fetch external DTDs or entities.
+                doc.XmlResolver = null;
+                doc.Load(stream);
+
+                _referrer = url;
+
+                return doc;
             }
-
-            Stream stream = adResponse.GetResponseStream();
-
-            System.Xml.XmlDocument doc = new System.Xml.XmlDocument();
-            // With no resolver, Load does not fetch external DTDs or entities.
-            doc.XmlResolver = null;
-            doc.Load(stream);
-            
-            if (adResponse != null)
+            finally
             {
                 adResponse.Close();
             }
-
-            _referrer = url;
-
-            return doc;
         }
 
         /// <summary>
@@ -560,7 +584,7 @@ namespace core
             string url;
             HttpWebResponse adResponse = null;
 
-            url = GetFullPath(path);
+            url = path.StartsWith("http://") || path.StartsWith("https://") ? path : GetFullPath(path);
 
             //ověřování certifikatu
             System.Net.ServicePointManager.ServerCertificateValidationCallback = new System.Net.Security.RemoteCertificateValidationCallback(TrustAllCertificateCallback);
@@ -580,32 +604,34 @@ namespace core
             requestStream.Close();
 
             adResponse = (HttpWebResponse)webRequest.GetResponse();
-            adResponse.Cookies = webRequest.CookieContainer.GetCookies(webRequest.RequestUri);
-            _server = adResponse.ResponseUri.Host;
-
-            string newLocation = NormalizeLocation(adResponse.Headers.Get(HEADER_LOCATION), url);
-
-            if (!string.IsNullOrEmpty(newLocation))
+            try
             {
-                //presmerovat jinam
-                adResponse.Close();
-                return PostXMLDocument(newLocation, xml);
+                adResponse.Cookies = webRequest.CookieContainer.GetCookies(webRequest.RequestUri);
+                _server = adResponse.ResponseUri.Authority;
+
+                string newLocation = NormalizeLocation(adResponse.Headers.Get(HEADER_LOCATION), url);
+
+                if (!string.IsNullOrEmpty(newLocation))
+                {
+                    //presmerovat jinam
+                    adResponse.Close();
+                    return PostXMLDocument(newLocation, xml);
+                }
+
+                Stream stream = adResponse.GetResponseStream();
+
+                System.Xml.XmlDocument doc = new System.Xml.XmlDocument();
+                doc.XmlResolver = null;
+                doc.Load(stream);
+
+                _referrer = url;
+
+                return doc;
             }
-
-            Stream stream = adResponse.GetResponseStream();
-
-            System.Xml.XmlDocument doc = new System.Xml.XmlDocument();
-            doc.XmlResolver = null;
-            doc.Load(stream);
-            
-            if (adResponse != null)
+            finally
             {
                 adResponse.Close();
             }
-
-            _referrer = url;
-
-            return doc;
         }
         public System.Drawing.Image GetImage(string path)
         {
@@ -642,46 +668,51 @@ namespace core
             webRequest.AllowAutoRedirect = false;
 
             adResponse = (HttpWebResponse)webRequest.GetResponse();
-            if (!string.IsNullOrEmpty(adResponse.Headers[HEADER_SET_COOKIE]))
+            try
             {
-                SetCookies(adResponse.Headers[HEADER_SET_COOKIE]);
-            }
-
-            _server = adResponse.ResponseUri.Host;
-
-            string newLocation = NormalizeLocation(adResponse.Headers.Get(HEADER_LOCATION), url);
-
-            if (!string.IsNullOrEmpty(newLocation))
-            {
-                //presmerovat jinam
-                adResponse.Close();
-                // The single-argument overload is used, so the redirect target is read with safe
-                // false whatever was passed.
-                return GetImage(newLocation);
-            }
-
-            Stream stream = adResponse.GetResponseStream();
-
-            System.Drawing.Image resultImage;
-            if (safe)
-            {
-                resultImage = GetImageSafe(stream);
-            }
-            else
-            {
-                // Image.FromStream needs its stream open for the image's lifetime, so the pixels
-                // are copied into a new Bitmap before the response is closed.
-                using (System.Drawing.Image image = System.Drawing.Image.FromStream(stream))
+                if (!string.IsNullOrEmpty(adResponse.Headers[HEADER_SET_COOKIE]))
                 {
-                    resultImage = new System.Drawing.Bitmap(image);
+                    SetCookies(adResponse.Headers[HEADER_SET_COOKIE]);
                 }
+
+                _server = adResponse.ResponseUri.Authority;
+
+                string newLocation = NormalizeLocation(adResponse.Headers.Get(HEADER_LOCATION), url);
+
+                if (!string.IsNullOrEmpty(newLocation))
+                {
+                    //presmerovat jinam
+                    adResponse.Close();
+                    // The redirect target is read with the same safe flag.
+                    if (++_presmerovani > MAX_PRESMEROVANI)
+                        throw new WebException("Příliš mnoho přesměrování: " + url);
+                    return GetImage(newLocation, safe);
+                }
+
+                Stream stream = adResponse.GetResponseStream();
+
+                System.Drawing.Image resultImage;
+                if (safe)
+                {
+                    resultImage = GetImageSafe(stream);
+                }
+                else
+                {
+                    // Image.FromStream needs its stream open for the image's lifetime, so the pixels
+                    // are copied into a new Bitmap before the response is closed.
+                    using (System.Drawing.Image image = System.Drawing.Image.FromStream(stream))
+                    {
+                        resultImage = new System.Drawing.Bitmap(image);
+                    }
+                }
+
+                return resultImage;
             }
-            if (adResponse != null)
+            finally
             {
                 adResponse.Close();
+                _presmerovani = 0;
             }
-
-            return resultImage;
         }
 
         /// <summary>
@@ -765,20 +796,22 @@ namespace core
             webRequest.ContentType = CWeboveSluzby.HEADER_X_WWW_FORM;
             
             adResponse = (HttpWebResponse)webRequest.GetResponse();
-            adResponse.Cookies = webRequest.CookieContainer.GetCookies(webRequest.RequestUri);
-            _server = adResponse.ResponseUri.Host;
+            try
+            {
+                adResponse.Cookies = webRequest.CookieContainer.GetCookies(webRequest.RequestUri);
+                _server = adResponse.ResponseUri.Authority;
 
-            Stream stream = adResponse.GetResponseStream();
-            // CopyTo leaves the memory stream at its end, so a reader must seek to 0 before
-            // reading.
-            stream.CopyTo(oStream);
+                Stream stream = adResponse.GetResponseStream();
+                // CopyTo leaves the memory stream at its end, so it is rewound for the reader.
+                stream.CopyTo(oStream);
+                oStream.Position = 0;
 
-            if (adResponse != null)
+                return oStream;
+            }
+            finally
             {
                 adResponse.Close();
             }
-
-            return oStream;
         }
 
         #endregion

@@ -131,7 +131,12 @@ namespace baseUI.Komunikatory
         void cm_Actions_Opening(object sender, System.ComponentModel.CancelEventArgs e)
         {
             cm_Actions.Items.Clear();
-            // Fails if no contact is selected, because the XChat name is read without a check.
+            // With no contact selected there are no rooms to ask for, and the menu stays closed.
+            if (_vybranyKontakt == null)
+            {
+                e.Cancel = true;
+                return;
+            }
             List<XChatMistnost> toks = DejMistnostiSUzivatelem(_vybranyKontakt.XChat);
 
             if (toks.Count == 0)
