@@ -29,6 +29,12 @@ namespace core
 		/// </summary>
 		private CookieContainer m_Container;
 
+		/// <summary>
+		/// Location headers followed so far in the current page or image fetch; a chain longer
+		/// than 50, such as a loop, ends with a WebException.
+		/// </summary>
+		private int m_Redirects;
+
 		/// <summary>Nastaví protokol (http:// nebo https://). Vždy je nutné nastavit Server a Protocol</summary>
 		public string Protocol
 		{
@@ -112,60 +118,66 @@ namespace core
 			}
 
 			response = (HttpWebResponse)sendedRequest.GetResponse();
-
-			//nastavení cookies
-			if (!string.IsNullOrEmpty(response.Headers["Set-Cookie"]))
+			try
 			{
-				SetCookies(response.Headers["Set-Cookie"]);
-			}
-			// Server follows the responding host; later relative paths resolve against it.
-			m_Server = response.ResponseUri.Host;
-
-			m_Referrer = request;
-
-			// A redirect is followed recursively with GET, keeping the safe flag. There is no
-			// limit on the number of hops, so a redirect loop recurses without end.
-			string location = NormalizeLocation(response.Headers.Get("location"), request);
-			if (!string.IsNullOrEmpty(location))
-			{
-				response.Close();
-				return GetPageGET(location, safe);
-			}
-
-			contentType = response.Headers.Get("Content-Type");
-			responseStream = response.GetResponseStream();
-			// The text after the last "charset=" is passed to GetEncoding; for example,
-			// "text/html; charset=windows-1250" yields windows-1250.
-			if (contentType.IndexOf("charset=") > -1)
-			{
-				contentType = contentType.Remove(0, contentType.LastIndexOf("charset=") + ("charset=").Length);
-				encoding = Encoding.GetEncoding(contentType);
-			}
-
-			// The safe path reads all bytes first and decodes without a detected charset using
-			// Encoding.Default, the system code page, not UTF-8.
-			if (safe)
-			{
-				byte[] buffer = GetBytesSafe(responseStream);
-				stringResult.Append(encoding != null ? encoding.GetString(buffer) : Encoding.Default.GetString(buffer));
-			}
-			else
-			{
-				StreamReader stRead = encoding != null ? new StreamReader(responseStream, encoding) : new StreamReader(responseStream);
-				Char[] buffer = new Char[256];
-				int count = stRead.Read(buffer, 0, 256);
-				while (count > 0)
+				//nastavení cookies
+				if (!string.IsNullOrEmpty(response.Headers["Set-Cookie"]))
 				{
-					String tmpString = new String(buffer, 0, count);
-					stringResult.Append(tmpString);
-					count = stRead.Read(buffer, 0, 256);
+					SetCookies(response.Headers["Set-Cookie"]);
 				}
+				// Server follows the responding host and port; later relative paths resolve against it.
+				m_Server = response.ResponseUri.Authority;
+
+				m_Referrer = request;
+
+				// A redirect is followed recursively with GET, keeping the safe flag, for at most 50
+				// hops.
+				string location = NormalizeLocation(response.Headers.Get("location"), request);
+				if (!string.IsNullOrEmpty(location))
+				{
+					response.Close();
+					if (++m_Redirects > 50)
+						throw new WebException("Příliš mnoho přesměrování: " + request);
+					return GetPageGET(location, safe);
+				}
+
+				contentType = response.Headers.Get("Content-Type") ?? "";
+				responseStream = response.GetResponseStream();
+				// The text after the last "charset=", up to a ";" and without quotes, is passed to
+				// GetEncoding; for example, 'text/html; charset="windows-1250"' yields windows-1250.
+				if (contentType.IndexOf("charset=") > -1)
+				{
+					contentType = contentType.Remove(0, contentType.LastIndexOf("charset=") + ("charset=").Length).Split(';')[0].Trim().Trim('"');
+					encoding = Encoding.GetEncoding(contentType);
+				}
+
+				// The safe path reads all bytes first and decodes without a detected charset using
+				// Encoding.Default, the system code page, not UTF-8.
+				if (safe)
+				{
+					byte[] buffer = GetBytesSafe(responseStream);
+					stringResult.Append(encoding != null ? encoding.GetString(buffer) : Encoding.Default.GetString(buffer));
+				}
+				else
+				{
+					StreamReader stRead = encoding != null ? new StreamReader(responseStream, encoding) : new StreamReader(responseStream);
+					Char[] buffer = new Char[256];
+					int count = stRead.Read(buffer, 0, 256);
+					while (count > 0)
+					{
+						String tmpString = new String(buffer, 0, count);
+						stringResult.Append(tmpString);
+						count = stRead.Read(buffer, 0, 256);
+					}
+				}
+
+				return stringResult.ToString();
 			}
-
-			if (response != null)
+			finally
+			{
 				response.Close();
-
-			return stringResult.ToString();
+				m_Redirects = 0;
+			}
 		}
 
 		/// <summary>Načte stránku pro webovou službu</summary>
@@ -273,54 +285,57 @@ namespace core
 			}
 
 			response = (HttpWebResponse)sendedRequest.GetResponse();
-
-			//nastavení cookies
-			if (!string.IsNullOrEmpty(response.Headers["Set-Cookie"]))
+			try
 			{
-				SetCookies(response.Headers["Set-Cookie"]);
-			}
-			m_Server = response.ResponseUri.Host;
-			
-			m_Referrer = request;
-
-			string location = NormalizeLocation(response.Headers.Get("location"), request);
-			if (!string.IsNullOrEmpty(location))
-			{
-				response.Close();
-				// After a POST, the redirect target is fetched with GET.
-				return GetPageGET(location, safe);
-			}
-
-			contentType = response.Headers.Get("Content-Type");
-			responseStream = response.GetResponseStream();
-			if (contentType.IndexOf("charset=") > -1)
-			{
-				contentType = contentType.Remove(0, contentType.LastIndexOf("charset=") + ("charset=").Length);
-				encoding = Encoding.GetEncoding(contentType);
-			}
-
-			if (safe)
-			{
-				byte[] buffer = GetBytesSafe(responseStream);
-				stringResult.Append(encoding != null ? encoding.GetString(buffer) : Encoding.Default.GetString(buffer));
-			}
-			else
-			{
-				StreamReader stRead = encoding != null ? new StreamReader(responseStream, encoding) : new StreamReader(responseStream);
-				Char[] buffer = new Char[256];
-				int count = stRead.Read(buffer, 0, 256);
-				while (count > 0)
+				//nastavení cookies
+				if (!string.IsNullOrEmpty(response.Headers["Set-Cookie"]))
 				{
-					String tmpString = new String(buffer, 0, count);
-					stringResult.Append(tmpString);
-					count = stRead.Read(buffer, 0, 256);
+					SetCookies(response.Headers["Set-Cookie"]);
 				}
+				m_Server = response.ResponseUri.Authority;
+
+				m_Referrer = request;
+
+				string location = NormalizeLocation(response.Headers.Get("location"), request);
+				if (!string.IsNullOrEmpty(location))
+				{
+					response.Close();
+					// After a POST, the redirect target is fetched with GET.
+					return GetPageGET(location, safe);
+				}
+
+				contentType = response.Headers.Get("Content-Type") ?? "";
+				responseStream = response.GetResponseStream();
+				if (contentType.IndexOf("charset=") > -1)
+				{
+					contentType = contentType.Remove(0, contentType.LastIndexOf("charset=") + ("charset=").Length).Split(';')[0].Trim().Trim('"');
+					encoding = Encoding.GetEncoding(contentType);
+				}
+
+				if (safe)
+				{
+					byte[] buffer = GetBytesSafe(responseStream);
+					stringResult.Append(encoding != null ? encoding.GetString(buffer) : Encoding.Default.GetString(buffer));
+				}
+				else
+				{
+					StreamReader stRead = encoding != null ? new StreamReader(responseStream, encoding) : new StreamReader(responseStream);
+					Char[] buffer = new Char[256];
+					int count = stRead.Read(buffer, 0, 256);
+					while (count > 0)
+					{
+						String tmpString = new String(buffer, 0, count);
+						stringResult.Append(tmpString);
+						count = stRead.Read(buffer, 0, 256);
+					}
+				}
+
+				return stringResult.ToString();
 			}
-
-			if (response != null)
+			finally
+			{
 				response.Close();
-
-			return stringResult.ToString();
+			}
 		}
 
 		/// <summary>získá XML dokument na konkrétní adrese</summary>
@@ -334,8 +349,8 @@ namespace core
 
 			StringBuilder stringResult = new StringBuilder();
 			
-			// Unlike the page loaders, the path is always relative to Protocol + Server.
-			request = m_Protocol + m_Server + path;
+			// As in the page loaders, an absolute URL (a redirect's) is used as given.
+			request = path.StartsWith("http://") || path.StartsWith("https://") ? path : m_Protocol + m_Server + path;
 
 			ServicePointManager.ServerCertificateValidationCallback =
 				new RemoteCertificateValidationCallback(TrustAllCertificateCallback);
@@ -347,35 +362,39 @@ namespace core
 			sendedRequest.UserAgent = "SMS posilac Zenrerel";
 
 			response = (HttpWebResponse)sendedRequest.GetResponse();
-			// The container is not updated from Set-Cookie here; cookies are handled only by the
-			// framework through the request's CookieContainer.
-			response.Cookies = sendedRequest.CookieContainer.GetCookies(sendedRequest.RequestUri);
+			try
+			{
+				// The container is not updated from Set-Cookie here; cookies are handled only by the
+				// framework through the request's CookieContainer.
+				response.Cookies = sendedRequest.CookieContainer.GetCookies(sendedRequest.RequestUri);
 
-			m_Container = sendedRequest.CookieContainer;
-			m_Server = response.ResponseUri.Host;
+				m_Container = sendedRequest.CookieContainer;
+				m_Server = response.ResponseUri.Authority;
 
-			//přesměrován ?
-			string location = NormalizeLocation(response.Headers.Get("location"), request);
-			if (location != null && location != "")
+				//přesměrován ?
+				string location = NormalizeLocation(response.Headers.Get("location"), request);
+				if (location != null && location != "")
+				{
+					response.Close();
+					return GetXMLDocument(location);
+				}
+
+				contentType = response.Headers.Get("Content-Type");
+				Stream responseStream = response.GetResponseStream();
+
+				XmlDocument doc = new XmlDocument();
+				// With no resolver, loading never fetches external DTDs or entities.
+				doc.XmlResolver = null;
+				doc.Load(responseStream);
+
+				m_Referrer = request;
+
+				return doc;
+			}
+			finally
 			{
 				response.Close();
-				return GetXMLDocument(location);
 			}
-
-			contentType = response.Headers.Get("Content-Type");
-			Stream responseStream = response.GetResponseStream();
-			
-			XmlDocument doc = new XmlDocument();
-			// With no resolver, loading never fetches external DTDs or entities.
-			doc.XmlResolver = null;
-			doc.Load(responseStream);
-
-			if (response != null)
-				response.Close();
-
-			m_Referrer = request;
-
-			return doc;
 		}
 
 		public XmlDocument PostXMLDocument(string path, string xml)
@@ -386,7 +405,7 @@ namespace core
 
 			StringBuilder stringResult = new StringBuilder();
 			
-			request = m_Protocol + m_Server + path;
+			request = path.StartsWith("http://") || path.StartsWith("https://") ? path : m_Protocol + m_Server + path;
 
 			ServicePointManager.ServerCertificateValidationCallback =
 				new RemoteCertificateValidationCallback(TrustAllCertificateCallback);
@@ -406,32 +425,36 @@ namespace core
 			requestStream.Close();
 
 			response = (HttpWebResponse)sendedRequest.GetResponse();
-			response.Cookies = sendedRequest.CookieContainer.GetCookies(sendedRequest.RequestUri);
+			try
+			{
+				response.Cookies = sendedRequest.CookieContainer.GetCookies(sendedRequest.RequestUri);
 
-			m_Server = response.ResponseUri.Host;
+				m_Server = response.ResponseUri.Authority;
 
-			//přesměrován ?
-			string location = NormalizeLocation(response.Headers.Get("location"), request);
-			if (location != null && location != "")
+				//přesměrován ?
+				string location = NormalizeLocation(response.Headers.Get("location"), request);
+				if (location != null && location != "")
+				{
+					response.Close();
+					// The same body is posted again to the redirect target.
+					return PostXMLDocument(location, xml);
+				}
+
+				contentType = response.Headers.Get("Content-Type");
+				Stream responseStream = response.GetResponseStream();
+
+				XmlDocument doc = new XmlDocument();
+				doc.XmlResolver = null;
+				doc.Load(responseStream);
+
+				m_Referrer = request;
+
+				return doc;
+			}
+			finally
 			{
 				response.Close();
-				// The same body is posted again to the redirect target.
-				return PostXMLDocument(location, xml);
 			}
-
-			contentType = response.Headers.Get("Content-Type");
-			Stream responseStream = response.GetResponseStream();
-			
-			XmlDocument doc = new XmlDocument();
-			doc.XmlResolver = null;
-			doc.Load(responseStream);
-
-			if (response != null)
-				response.Close();
-
-			m_Referrer = request;
-
-			return doc;
 		}
 
 		/// <summary>získání bitmapy na specifickém umístění</summary>
@@ -469,31 +492,43 @@ namespace core
 			sendedRequest.AllowAutoRedirect = false;
 			
 			response = (HttpWebResponse)sendedRequest.GetResponse();
-
-			//nastavení cookies
-			if (!string.IsNullOrEmpty(response.Headers["Set-Cookie"]))
+			try
 			{
-				SetCookies(response.Headers["Set-Cookie"]);
-			}
-			m_Server = response.ResponseUri.Host;
+				//nastavení cookies
+				if (!string.IsNullOrEmpty(response.Headers["Set-Cookie"]))
+				{
+					SetCookies(response.Headers["Set-Cookie"]);
+				}
+				m_Server = response.ResponseUri.Authority;
 
-			//přesměrován ?
-			string location = NormalizeLocation(response.Headers.Get("location"), request);
-			if (!string.IsNullOrEmpty(location))
+				//přesměrován ?
+				string location = NormalizeLocation(response.Headers.Get("location"), request);
+				if (!string.IsNullOrEmpty(location))
+				{
+					response.Close();
+					// The image at the redirect target loads with the same safe flag.
+					if (++m_Redirects > 50)
+						throw new WebException("Příliš mnoho přesměrování: " + request);
+					return GetImage(location, safe);
+				}
+
+				Stream s = response.GetResponseStream();
+				Image img;
+				if (safe)
+					img = GetImageSafe(s);
+				else
+					// FromStream needs its stream for the image's life, so the pixels are copied
+					// before the response is closed.
+					using (Image obrazek = System.Drawing.Image.FromStream(s))
+						img = new Bitmap(obrazek);
+
+				return img;
+			}
+			finally
 			{
 				response.Close();
-				// The recursive call drops the safe flag, so the image at the redirect target
-				// always loads in non-safe mode.
-				return GetImage(location);
+				m_Redirects = 0;
 			}
-            
-			Stream s = response.GetResponseStream();
-			Image img = safe ? GetImageSafe(s) : System.Drawing.Image.FromStream(s);
-
-			if (response != null)
-				response.Close();
-
-			return img;
 		}
 
 		//načte obrázek ze streamu po jednotlivých bajtech
@@ -516,9 +551,10 @@ namespace core
 			{
 				memoryStream.Write(bytes.ToArray(), 0, bytes.Count);
 				memoryStream.Position = 0;
-				// Image.FromStream needs its stream to stay open for the life of the image, but
-				// this one is disposed on return; this depends on GDI+ having already read it.
-				img = Image.FromStream(memoryStream);
+				// Image.FromStream needs its stream to stay open for the life of the image, and
+				// this one is disposed on return, so the pixels are copied.
+				using (Image obrazek = Image.FromStream(memoryStream))
+					img = new Bitmap(obrazek);
 			}
 			return img;
 		}
@@ -558,24 +594,30 @@ namespace core
             
 			sendedRequest.ContentType = "application/x-www-form-urlencoded";
 			response = (HttpWebResponse)sendedRequest.GetResponse();
-			response.Cookies = sendedRequest.CookieContainer.GetCookies(sendedRequest.RequestUri);
-
-			m_Server = response.ResponseUri.Host;
-
-			Stream strm = response.GetResponseStream();
-			byte[] data = new Byte[4096];
-			int count = strm.Read(data, 0, data.Length);
-			while (count > 0)
+			try
 			{
-				myResult.Write(data, 0, count);
-				count = strm.Read(data, 0, data.Length);
-			}
-			
-			if (response != null)
-				response.Close();
+				response.Cookies = sendedRequest.CookieContainer.GetCookies(sendedRequest.RequestUri);
 
-			// Returned with Position at the end; the caller must seek back to 0 before reading.
-			return myResult;
+				m_Server = response.ResponseUri.Authority;
+
+				Stream strm = response.GetResponseStream();
+				byte[] data = new Byte[4096];
+				int count = strm.Read(data, 0, data.Length);
+				while (count > 0)
+				{
+					myResult.Write(data, 0, count);
+					count = strm.Read(data, 0, data.Length);
+				}
+
+
+				// Rewound, so the caller reads from the start.
+				myResult.Position = 0;
+				return myResult;
+			}
+			finally
+			{
+				response.Close();
+			}
 		}
 
 		/// <summary>Metoda sloužící jako callback pro kontrolu SSL certifikátů</summary>
