@@ -338,6 +338,7 @@ namespace baseUI
 				// Imported contacts are in state Vytvoren, so saving sends them to the server.
 				UlozSe();
 			}
+			frm.Dispose();
 		}
 
 		public void ExportujKontakty(IWin32Window owner)
@@ -369,6 +370,8 @@ namespace baseUI
 					File.WriteAllText(sfd.FileName, sb.ToString(), Encoding.UTF8);
 				}
 			}
+			frm.Dispose();
+			sfd.Dispose();
 		}
 
 		public void ConvertOutlookToNative(CKontaktGroup novaSkupina)

@@ -21,7 +21,7 @@ namespace core
         /// </summary>
         public void ZadatKod(Form owner, KodEventArgs e)
         {
-            this.pocet++;
+            System.Threading.Interlocked.Increment(ref this.pocet);
             if (this.frm != null && !this.frm.IsDisposed)
                 this.frm.ZbyvaZadatKodu = this.pocet;
             lock (syncLock)
@@ -39,9 +39,10 @@ namespace core
                         e.Kod = this.frm.Kod;
                     else
                         e.Kod = null;
+                    this.frm.Dispose();
                 })
                 );
-                this.pocet--;
+                System.Threading.Interlocked.Decrement(ref this.pocet);
             }
         }
     }

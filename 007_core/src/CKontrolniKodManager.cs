@@ -32,8 +32,8 @@ namespace core
         public void ZadatKod(System.Windows.Forms.Form owner, KodEventArgs e)
         {
             // The count is raised before the lock so that a dialog already on screen shows the new
-            // number of waiting requests while this call waits.
-            pocet++;
+            // number of waiting requests while this call waits; it changes atomically both ways.
+            System.Threading.Interlocked.Increment(ref pocet);
             if (frm != null && !frm.IsDisposed)
                 frm.ZbyvaZadatKodu = pocet;
 
@@ -59,9 +59,10 @@ namespace core
                         // Null tells the caller that no code was entered.
                         e.Kod = null;
                     }
+                    frm.Dispose();
                 });
 
-                pocet--;
+                System.Threading.Interlocked.Decrement(ref pocet);
             }
         }
         #endregion
@@ -80,8 +81,7 @@ namespace core
             {
                 if (disposing)
                 {
-                    // Only the most recently created form is kept, so only that one is disposed
-                    // here.
+                    // Each form is disposed once answered; this one may still be on screen.
                     if (frm != null)
                         frm.Dispose();
                 }

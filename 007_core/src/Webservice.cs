@@ -606,9 +606,11 @@ public sealed class WebService : IDisposable
     private void OnStatusChanged(UdalostTyp typUdalosti, string status)
     {
         // Handlers receive the event type, null as the second argument, and the message. With no
-        // handler attached, the message is dropped.
-        if (event_StatusChanged != null)
-            event_StatusChanged(typUdalosti, null, status);
+        // handler attached, the message is dropped. The delegate is read once, so a handler
+        // removed meanwhile on another thread cannot leave it null.
+        EventDelegates.StatusEventHandler handler = event_StatusChanged;
+        if (handler != null)
+            handler(typUdalosti, null, status);
     }
     public string innerExceptionString(Exception ex)
     {
