@@ -519,12 +519,12 @@ namespace core
         /// <param name="path">Cesta</param>
         public System.Xml.XmlDocument GetXMLDocument(string path)
         {
-            // Fetches and parses an XML document with GET; a relative path goes through
+            // Fetches and parses an XML document with GET; the path always goes through
             // GetFullPath.
             string url;
             HttpWebResponse adResponse = null;
 
-            url = path.StartsWith("http://") || path.StartsWith("https://") ? path : GetFullPath(path);
+            url = GetFullPath(path);
 
             //ověřování certifikatu
             System.Net.ServicePointManager.ServerCertificateValidationCallback = new System.Net.Security.RemoteCertificateValidationCallback(TrustAllCertificateCallback);
@@ -584,7 +584,7 @@ namespace core
             string url;
             HttpWebResponse adResponse = null;
 
-            url = path.StartsWith("http://") || path.StartsWith("https://") ? path : GetFullPath(path);
+            url = GetFullPath(path);
 
             //ověřování certifikatu
             System.Net.ServicePointManager.ServerCertificateValidationCallback = new System.Net.Security.RemoteCertificateValidationCallback(TrustAllCertificateCallback);
@@ -942,8 +942,14 @@ namespace core
             }
         }
 
+        /// <summary>
+        /// A relative path joined to the current protocol and host; an absolute URL, such as a
+        /// redirect's Location, is used as it is.
+        /// </summary>
         private string GetFullPath(string path)
         {
+            if (path.StartsWith("http://") || path.StartsWith("https://"))
+                return path;
             return string.Format(CWeboveSluzby.FORMAT_FULLPATH, _protokol, _server, path);
         }
 
