@@ -1,10 +1,8 @@
 using System;
 using System.ComponentModel;
-using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
-using System.Text;
 using System.Threading;
 using core;
 using Stubs;
@@ -60,15 +58,15 @@ namespace Tests
         }
 
         /// <summary>
-        /// A web server of the test on this machine: answers every request with the status line and
-        /// headers, and the body, that odpoved gives for its path; counts the requests.
+        /// A web server of the test on this machine: answers every request with what odpoved gives
+        /// for its path; counts the requests.
         /// </summary>
         sealed class Server : IDisposable
         {
             private readonly TcpListener _listener = new TcpListener(IPAddress.Loopback, 0);
             public int Pozadavku;
 
-            public Server(Func<string, string[]> odpoved)
+            public Server(Func<string, HttpOdpoved> odpoved)
             {
                 _listener.Start();
                 new Thread(() =>
@@ -79,14 +77,9 @@ namespace Tests
                             using (TcpClient klient = _listener.AcceptTcpClient())
                             {
                                 NetworkStream proud = klient.GetStream();
-                                StreamReader cteni = new StreamReader(proud);
-                                string[] o = odpoved(cteni.ReadLine().Split(' ')[1]);
-                                while (cteni.ReadLine() != "") { }
+                                HttpPozadavek p = HttpPozadavek.Cti(proud, null);
                                 Interlocked.Increment(ref Pozadavku);
-                                byte[] telo = Encoding.UTF8.GetBytes(o[1]);
-                                byte[] hlava = Encoding.ASCII.GetBytes("HTTP/1.1 " + o[0] + "\r\nContent-Length: " + telo.Length + "\r\nConnection: close\r\n\r\n");
-                                proud.Write(hlava, 0, hlava.Length);
-                                proud.Write(telo, 0, telo.Length);
+                                odpoved(p.Cesta).Zapis(proud, true);
                             }
                     }
                     catch (SocketException) { }
@@ -113,9 +106,9 @@ namespace Tests
             try
             {
                 using (Server server = new Server(cesta =>
-                    cesta == "/bez-typu" ? new[] { "200 OK", "Ahoj" }
-                    : cesta == "/uvozovky" ? new[] { "200 OK\r\nContent-Type: text/html; charset=\"utf-8\"; x=1", "čaj" }
-                    : new[] { "302 Found\r\nLocation: /dokola", "" }))
+                    cesta == "/bez-typu" ? HttpOdpoved.Text("Ahoj", null)
+                    : cesta == "/uvozovky" ? HttpOdpoved.Text("čaj", "text/html; charset=\"utf-8\"; x=1")
+                    : new HttpOdpoved() { Kod = 302 }.Hlavicka("Location", "/dokola")))
                 {
                     CWeboveSluzby web = new CWeboveSluzby() { Protokol = "http://", Server = server.Adresa };
                     Assert.Equal("Ahoj", web.GetPageGET("/bez-typu"));

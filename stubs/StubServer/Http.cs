@@ -180,6 +180,7 @@ namespace Stubs
     public class HttpOdpoved
     {
         public int Kod = 200;
+        /// <summary>Content-Type; null sends none.</summary>
         public string Typ = "text/html; charset=utf-8";
         public byte[] Telo = new byte[0];
         public List<KeyValuePair<string, string>> Hlavicky = new List<KeyValuePair<string, string>>();
@@ -211,7 +212,9 @@ namespace Stubs
         {
             StringBuilder sb = new StringBuilder();
             sb.AppendFormat("HTTP/1.1 {0} {1}\r\n", Kod, Kod == 200 ? "OK" : Kod == 302 ? "Found" : Kod == 404 ? "Not Found" : Kod == 500 ? "Internal Server Error" : "Error");
-            sb.AppendFormat("Content-Type: {0}\r\nContent-Length: {1}\r\n", Typ, Telo.Length);
+            if (Typ != null)
+                sb.AppendFormat("Content-Type: {0}\r\n", Typ);
+            sb.AppendFormat("Content-Length: {0}\r\n", Telo.Length);
             foreach (KeyValuePair<string, string> h in Hlavicky)
                 sb.AppendFormat("{0}: {1}\r\n", h.Key, h.Value);
             if (zavrit)
