@@ -78,7 +78,7 @@ namespace CZSMSSluzba
             var zprava = new StringBuilder();
             zprava.AppendLine("<?xml version=\"1.0\" encoding=\"UTF-8\"?>");
             zprava.AppendLine("<outgoing_message>");
-            zprava.AppendLine(String.Format("<dr_request>0</dr_request>"));
+            zprava.AppendLine("<dr_request>0</dr_request>");
             // Text and recipient are escaped so characters such as < or & in the message cannot
             // break the XML body.
             zprava.AppendLine(String.Format("<text>{0}</text>", SecurityElement.Escape(OdesilanaCast)));
