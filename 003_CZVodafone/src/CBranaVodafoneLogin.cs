@@ -136,16 +136,16 @@ namespace CZVodafone
 			// Counters the form expects: up to 160 characters is one SMS with the remainder of 160
 			// left. Longer text turns on splitting, counts 156 usable characters per part and adds
 			// 4 per part. Example: 400 characters gives 3 parts, chars 412, rest 388.
-			if (total <= 160)
+			if (total <= ZobrazMaxPocetZnakuVSMS)
 			{
 				chars = total;
-				rest = 160 - total;
+				rest = ZobrazMaxPocetZnakuVSMS - total;
 			}
 			else
 			{
 				fields = SPLIT;
-				count = (int)Math.Ceiling(total / 156d);
-				chars = total + (count * 4);
+				count = (int)Math.Ceiling(total / (double)(ZobrazMaxPocetZnakuVSMS - PocetZnakuBranaPridaViceSMS));
+				chars = total + (count * PocetZnakuBranaPridaViceSMS);
 				rest = 800 - chars;
 			}
 

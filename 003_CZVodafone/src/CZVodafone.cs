@@ -1,4 +1,3 @@
-using CZVodafone;
 using core;
 
 namespace CZVodafone
