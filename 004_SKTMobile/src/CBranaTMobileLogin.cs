@@ -52,7 +52,7 @@ namespace SKTMobile
 	    int odesilaLen = this.OdesilanaCast.Length;
 	    // Over 160 characters, the text counts in parts of 156, since the gateway adds 4
 	    // characters per part: 400 characters give ceil(400/156) = 3 SMS; up to 160 gives 1.
-	    int pocetSMS = odesilaLen > ZobrazMaxPocetZnakuVSMS ? (int)Math.Ceiling((double)odesilaLen / (double)(ZobrazMaxPocetZnakuVSMS - PocetZnakuBranaPridaViceSMS)) : 1;
+	    int pocetSMS = odesilaLen > ZobrazMaxPocetZnakuVSMS ? (int)Math.Ceiling((double)odesilaLen / (ZobrazMaxPocetZnakuVSMS - PocetZnakuBranaPridaViceSMS)) : 1;
 	    output = ws.GetPage("/sk/!sms_web.send_sms2", "?VERROR=No&ZIP=N&SEND_TIME=&PERIOD=&SMSID=&FLASH=off&SMSMsgLen=114&SMScount=" + pocetSMS + "&MSG_TEXT=" + HttpUtility.UrlEncode(this.OdesilanaCast) + "&CODE=&IARCHIVE=YES&ID=140802&PAGE=1&SENDER=on&ADDR=" + _prijemce + "&ID=140802&PAGE=1&ODOSLAT.x=42&ODOSLAT.y=11");
 	    Regex regex = new Regex(@"<p class=""error"">(.*?)</p>", RegexOptions.None);
 	    Match match = regex.Match(output);
