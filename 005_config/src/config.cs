@@ -177,9 +177,8 @@ namespace config
                 {
                     BaseAdd(gateSett);
                 }
-                catch (Exception ex)
+                catch (Exception)
                 {
-                    string msg = ex.Message;
                 }
         }
 
