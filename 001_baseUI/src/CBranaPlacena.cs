@@ -4,7 +4,6 @@ namespace baseUI {
     using core;
 
     using SMSservice;
-    using PlacenaZpravaAlias = SMSservice.PlacenaZprava;
 
     /// <summary>
     /// Paid gateway with delivery receipts; each sent part stores its service ID so its delivery
@@ -34,7 +33,7 @@ namespace baseUI {
             while (!JeOdeslanoCele) {
                 // A leading plus in the recipient becomes "00", so "+420123" is sent as
                 // "00420123".
-                PlacenaZpravaAlias message = WebService.Instance.PosliPlacenouSDorucenkou(Prijemce.Replace(PLUS,ZEROS), OdesilanaCast);
+                PlacenaZprava message = WebService.Instance.PosliPlacenouSDorucenkou(Prijemce.Replace(PLUS,ZEROS), OdesilanaCast);
                 // Chyba ends the send; the three pause states throw from Pozastavit, so their part
                 // is neither recorded nor counted as sent.
                 switch (message.Stav) {

@@ -4,7 +4,6 @@ namespace baseUI {
     using core;
 
     using SMSservice;
-    using PlacenaZpravaAlias = SMSservice.PlacenaZprava;
 
     /// <summary>
     /// Paid gateway without receipts; any state other than Odeslano ends the send with failure.
@@ -41,7 +40,7 @@ namespace baseUI {
             while (!JeOdeslanoCele) {
                 // The country code loses its plus and is joined directly to the number, so "+420"
                 // and "123456789" give "420123456789".
-                PlacenaZpravaAlias message = WebService.Instance.PosliPlacenouBezDorucenky(string.Format(PAGE_ODESLAT_PARAMETERS, _zemePrijemce.Replace(PLUS, string.Empty), _prijemce), OdesilanaCast);
+                PlacenaZprava message = WebService.Instance.PosliPlacenouBezDorucenky(string.Format(PAGE_ODESLAT_PARAMETERS, _zemePrijemce.Replace(PLUS, string.Empty), _prijemce), OdesilanaCast);
                 switch (message.Stav) {
                     case StavOdeslaniZpravy.Chyba:
                         return false;

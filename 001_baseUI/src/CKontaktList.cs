@@ -622,12 +622,12 @@ namespace baseUI
 			// vložit kontakt na server
 			if (lkt.Count > 0)
 			{
-				Contact[] kkt = lkt.ToArray();
+				Contact[] kkts = lkt.ToArray();
 				try
 				{
-					WebService.Instance.VlozKontakty(ref kkt);
+					WebService.Instance.VlozKontakty(ref kkts);
 
-					foreach (Contact wkt in kkt)
+					foreach (Contact wkt in kkts)
 					{
 						// Contacts the server rejected keep state Vytvoren, so the next UlozSe
 						// sends them again.
@@ -789,15 +789,15 @@ namespace baseUI
 
 			if (lkt.Count > 0)
 			{
-				Contact[] kkt;
+				Contact[] kkts;
 				bool ok;
 
-				kkt = lkt.ToArray();
+				kkts = lkt.ToArray();
 				ok = true;
 				// Not wrapped in try: a web service exception goes up to the caller. Rejected
 				// contacts keep state Zmenen for a later save.
-				WebService.Instance.AktualizujKontakty(ref kkt);
-				foreach (Contact wkt in kkt)
+				WebService.Instance.AktualizujKontakty(ref kkts);
+				foreach (Contact wkt in kkts)
 				{
 					if (wkt.OperaceOK)
 					{

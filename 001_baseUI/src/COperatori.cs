@@ -16,7 +16,7 @@ namespace baseUI
 	/// </summary>
 	public sealed class COperatori
 	{
-		private const int DEFAULT_OPERATOR_ID = 4;
+		internal const int DEFAULT_OPERATOR_ID = 4;
 
 		private static COperatori _instance = new COperatori();
 

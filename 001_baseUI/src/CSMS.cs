@@ -545,11 +545,11 @@ namespace baseUI {
 		/// <summary>
 		/// Rozhodne, zda se ma cislo zprava zobrazit nebo ne.
 		/// </summary>
-		/// <param name="type">ZobrazitSMS - nelze pretypovat na, protoze je bool - nelze pridat jako parametr metody a CSharp pak hazi error</param>
+		/// <param name="filter">ZobrazitSMS - nelze pretypovat na, protoze je bool - nelze pridat jako parametr metody a CSharp pak hazi error</param>
 		/// <returns></returns>
-		public bool Show(object type)
+		public bool Show(object filter)
 		{
-			ZobrazitSMS z = (ZobrazitSMS)type;
+			ZobrazitSMS z = (ZobrazitSMS)filter;
 			switch (z)
 			{
 				case ZobrazitSMS.Odeslane:

@@ -368,7 +368,7 @@ namespace baseUI
 					brana = prijemce.Brana;
 				max = Math.Min(max, prijemce.Brana.MaxZnakuCelkem);
 			}
-			if (brana == null && COperatori.Instance.Operatori.Contains(4))
+			if (brana == null && COperatori.Instance.Operatori.Contains(COperatori.DEFAULT_OPERATOR_ID))
 				brana = COperatori.Instance.DefaultniOperator.DefaultniBrana;
 			if (brana == null)
 				return;

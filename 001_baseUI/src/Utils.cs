@@ -83,8 +83,7 @@ namespace baseUI
 					byte[] hashBytes = hashAlgorithm.ComputeHash(stream);
 					// The result is uppercase hex pairs joined by dashes, for example "A1-0F-…",
 					// which gives 59 characters for the 20 SHA1 bytes.
-					string hashString = BitConverter.ToString(hashBytes);
-					return hashString;
+					return BitConverter.ToString(hashBytes);
 				}
 			}
 		}
@@ -101,8 +100,7 @@ namespace baseUI
 				// The text is hashed as UTF-8, so the same text hashes the same on any system code
 				// page. A null value throws.
 				byte[] hashBytes = hashAlgorithm.ComputeHash(Encoding.UTF8.GetBytes(data));
-				string hashString = BitConverter.ToString(hashBytes);
-				return hashString;
+				return BitConverter.ToString(hashBytes);
 			}
 		}
 

@@ -185,32 +185,32 @@ namespace baseUI
                     ? oper.Nazev
                     : string.Format("{0} [{1}]", oper.Nazev, oper.Zeme.ZkratkaNazvu);
                 designSupport.MozTabs.MozTab mt = new designSupport.MozTabs.MozTab(operName, oper.Logo);
-                GroupBox gbxgate = new GroupBox();
-                gbxgate.Text = string.Format("{0} [{1}]", oper.Nazev, oper.Zeme.ZkratkaNazvu);
-                gbxgate.Location = new System.Drawing.Point(10, 10);
-                gbxgate.Width = mt.Width - 20;
-                gbxgate.Height = 79;
-                gbxgate.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
-                mt.Controls.Add(gbxgate);
+                GroupBox gbxOperator = new GroupBox();
+                gbxOperator.Text = string.Format("{0} [{1}]", oper.Nazev, oper.Zeme.ZkratkaNazvu);
+                gbxOperator.Location = new System.Drawing.Point(10, 10);
+                gbxOperator.Width = mt.Width - 20;
+                gbxOperator.Height = 79;
+                gbxOperator.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
+                mt.Controls.Add(gbxOperator);
                 Control lbl = new Label();
                 lbl.Text = "Prefix tel. čísel:";
                 lbl.Location = new System.Drawing.Point(20, 25);
                 lbl.Height = 18;
                 ((Label)lbl).TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
-                gbxgate.Controls.Add(lbl);
+                gbxOperator.Controls.Add(lbl);
 
                 lbl = new Label();
                 lbl.Text = oper.Prefixy;
                 lbl.Location = new System.Drawing.Point(120, 28);
                 lbl.AutoSize = true;
-                gbxgate.Controls.Add(lbl);
+                gbxOperator.Controls.Add(lbl);
 
                 lbl = new Label();
                 lbl.Text = "Výchozí brána:";
                 lbl.Location = new System.Drawing.Point(20, 50);
                 lbl.Height = 18;
                 ((Label)lbl).TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
-                gbxgate.Controls.Add(lbl);
+                gbxOperator.Controls.Add(lbl);
 
                 ComboBox cbx = new ComboBox();
                 cbx.Location = new System.Drawing.Point(120, 50);
@@ -223,7 +223,7 @@ namespace baseUI
                 cbx.SelectedItem = oper.DefaultniBrana;
                 if ((cbx.SelectedItem == null) && (oper.WeboveBrany.Count > 0))
                     cbx.SelectedItem = oper.WeboveBrany[0];
-                gbxgate.Controls.Add(cbx);
+                gbxOperator.Controls.Add(cbx);
 
                 // Hashtable.Add throws on a duplicate key, so each operator may appear only once
                 // in the list. The same holds for each gate instance in tableLogins and

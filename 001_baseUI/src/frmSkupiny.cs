@@ -113,10 +113,10 @@ namespace baseUI
 					{
 						// Local contacts are moved to the target group to match the server, then
 						// the group is removed.
-						foreach(CKontakt konkt in Uzivatel.Instance.Kontakty.ContactList)
+						foreach(CKontakt kontakt in Uzivatel.Instance.Kontakty.ContactList)
 						{
-							if (konkt.SkupinaID == platna.ID)
-								konkt.SkupinaID = nova.ID;
+							if (kontakt.SkupinaID == platna.ID)
+								kontakt.SkupinaID = nova.ID;
 						}
 						Uzivatel.Instance.Kontakty.Skupiny.Remove(platna);
 						this.bsrc_Skupiny.ResetBindings(false);

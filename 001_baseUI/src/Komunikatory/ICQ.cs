@@ -109,21 +109,21 @@ namespace baseUI.Komunikatory
             {
                 // The browser is never shown; it only requests the page and is disposed once the
                 // document completes.
-                WebBrowser c = new WebBrowser();
-                c.DocumentCompleted += new WebBrowserDocumentCompletedEventHandler(browser_DocumetCompleted);
-                c.Url = new Uri(String.Format("http://www.icq.com/people/cmd.php?uin={0}&action=message", icq));
+                WebBrowser browser = new WebBrowser();
+                browser.DocumentCompleted += new WebBrowserDocumentCompletedEventHandler(browser_DocumetCompleted);
+                browser.Url = new Uri(String.Format("http://www.icq.com/people/cmd.php?uin={0}&action=message", icq));
             }
             else
             {
                 // Written to the temp folder and opened by Process.Start, so the program
                 // registered for .uin files handles it.
-                String sx = GetTempFile("msg");
-                File.WriteAllText(sx, String.Format("[ICQ Message User]{1}UIN={0}", icq, Environment.NewLine));
+                String file = GetTempFile("msg");
+                File.WriteAllText(file, String.Format("[ICQ Message User]{1}UIN={0}", icq, Environment.NewLine));
 
                 try
                 {
                     // The temp file is left in place; GetTempFile picks a new name next time.
-                    Process.Start(sx);
+                    Process.Start(file);
                 }
                 catch
                 {
@@ -137,15 +137,15 @@ namespace baseUI.Komunikatory
         {
             if (Uzivatel.Instance.Nastaveni.MirandaCompability)
             {
-                WebBrowser c = new WebBrowser();
-                c.DocumentCompleted += new WebBrowserDocumentCompletedEventHandler(browser_DocumetCompleted);
+                WebBrowser browser = new WebBrowser();
+                browser.DocumentCompleted += new WebBrowserDocumentCompletedEventHandler(browser_DocumetCompleted);
                 // Unlike SendMessage, this reads kontakt.ICQ directly, so a null number throws
                 // here.
-                c.Url = new Uri(String.Format("http://www.icq.com/people/cmd.php?uin={0}&action=add", kontakt.ICQ.Replace("-", "")));
+                browser.Url = new Uri(String.Format("http://www.icq.com/people/cmd.php?uin={0}&action=add", kontakt.ICQ.Replace("-", "")));
             }
             else
             {
-                String sx = GetTempFile("contact");
+                String file = GetTempFile("contact");
                 StringBuilder sb = new StringBuilder();
                 sb.AppendLine("[ICQ User]");
                 sb.Append("UIN=");
@@ -159,11 +159,11 @@ namespace baseUI.Komunikatory
                 sb.AppendLine(kontakt.Jmeno);
                 sb.Append("LastName=");
                 sb.AppendLine(kontakt.Prijmeni);
-                File.WriteAllText(sx, sb.ToString());
+                File.WriteAllText(file, sb.ToString());
 
                 try
                 {
-                    Process.Start(sx);
+                    Process.Start(file);
                 }
                 catch
                 {

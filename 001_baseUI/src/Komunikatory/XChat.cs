@@ -109,10 +109,10 @@ namespace baseUI.Komunikatory
             if (sOdpoved == "0")
                 return seznam;
             
-            String[] a= sOdpoved.Split(new string[]{"\n"}, StringSplitOptions.RemoveEmptyEntries);
+            String[] radky= sOdpoved.Split(new string[]{"\n"}, StringSplitOptions.RemoveEmptyEntries);
 
             String[] mistnost;
-            foreach (string s in a)
+            foreach (string s in radky)
             {
                 // Split into at most four parts so the room name in the last part may contain
                 // spaces; lines with fewer fields are skipped. Fields 1, 2 and 3 are idle time, ID
@@ -137,9 +137,9 @@ namespace baseUI.Komunikatory
                 e.Cancel = true;
                 return;
             }
-            List<XChatMistnost> toks = DejMistnostiSUzivatelem(_vybranyKontakt.XChat);
+            List<XChatMistnost> mistnosti = DejMistnostiSUzivatelem(_vybranyKontakt.XChat);
 
-            if (toks.Count == 0)
+            if (mistnosti.Count == 0)
             {
                 ToolStripMenuItem nonex = new ToolStripMenuItem(@"kontakt není v žádné místnosti");
                 nonex.Enabled = false;
@@ -147,13 +147,13 @@ namespace baseUI.Komunikatory
             }
             else
             {
-                foreach (XChatMistnost mistnost in toks)
+                foreach (XChatMistnost mistnost in mistnosti)
                 {
-                    ToolStripMenuItem tok = new ToolStripMenuItem(String.Format(@"{0} ({1} nečinný)", mistnost.Nazev, mistnost.Necinnost));
+                    ToolStripMenuItem item = new ToolStripMenuItem(String.Format(@"{0} ({1} nečinný)", mistnost.Nazev, mistnost.Necinnost));
                     // Tag holds the room ID; the shared item_Click handler receives it.
-                    tok.Tag = mistnost.ID;
-                    tok.Click += new EventHandler(item_Click);
-                    cm_Actions.Items.Add(tok);
+                    item.Tag = mistnost.ID;
+                    item.Click += new EventHandler(item_Click);
+                    cm_Actions.Items.Add(item);
                 }
             }
         }
