@@ -63,8 +63,8 @@ namespace core
             if (_prefixy == null)
                 return false;
             string[] prefixy = _prefixy.Replace(" ", "").Replace(';', ',').Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
-            foreach (string e in prefixy)
-                if (cislo.StartsWith(e))
+            foreach (string prefix in prefixy)
+                if (cislo.StartsWith(prefix))
                     return true;
             return false;
         }

@@ -286,7 +286,7 @@ namespace core
         /// <returns></returns>
         private string[] RozdelZpravu(string zprava)
         {
-            List<string> cast = new List<string>();
+            List<string> casti = new List<string>();
             if (zprava.Length > 0)
             {
                 while (zprava.Length > 0)
@@ -295,20 +295,20 @@ namespace core
                     // four characters short of it.
                     if (zprava.Length <= MaxZnakuOdeslanychNajednou - 4)
                     {   
-                        cast.Add(zprava);
+                        casti.Add(zprava);
                         break;
                     }
 
-                    cast.Add(zprava.Substring(0, Math.Min(MaxZnakuOdeslanychNajednou - 4, zprava.Length)));
+                    casti.Add(zprava.Substring(0, Math.Min(MaxZnakuOdeslanychNajednou - 4, zprava.Length)));
          
                     zprava = zprava.Remove(0, Math.Min(MaxZnakuOdeslanychNajednou - 4, zprava.Length));
                 }
 
-                for (int i = 0; i < cast.Count; i++)                
-                    cast[i] = string.Format("{0}/{1} {2}", i + 1, cast.Count, cast[i]);
+                for (int i = 0; i < casti.Count; i++)                
+                    casti[i] = string.Format("{0}/{1} {2}", i + 1, casti.Count, casti[i]);
             }
 
-            return cast.ToArray();
+            return casti.ToArray();
         }
 
         /// <summary>
@@ -343,16 +343,16 @@ namespace core
             if (napsanychZnaku <= ZobrazMaxPocetZnakuVSMS - PocetZnakuBranaPrida1SMS)
                 return 1;           
 
-            int m = 0;
-            m++;            
+            int pocetZprav = 0;
+            pocetZprav++;            
             napsanychZnaku -= Math.Min(ZobrazMaxPocetZnakuVSMS - PocetZnakuBranaPridaPrvniZViceSMS, napsanychZnaku);
             while (napsanychZnaku > 0)
             {
-                m++;
+                pocetZprav++;
                 napsanychZnaku -= Math.Min(ZobrazMaxPocetZnakuVSMS - PocetZnakuBranaPridaViceSMS, napsanychZnaku);
             }
 
-            return m;
+            return pocetZprav;
         }
 
         /// <summary>
@@ -400,8 +400,7 @@ namespace core
         /// </summary>
         public virtual Object Clone()
         {            
-            Object o = Activator.CreateInstance(this.GetType(), _operator);
-            CWebovaBrana brana = (CWebovaBrana)o;
+            CWebovaBrana brana = (CWebovaBrana)Activator.CreateInstance(this.GetType(), _operator);
             brana._operator = _operator;
             brana._odesilanaZprava = 0;
             brana._login = _login;

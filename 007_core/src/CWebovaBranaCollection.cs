@@ -27,11 +27,11 @@ namespace core
         /// </summary>
         public CWebovaBrana ItemByID(int id)
         {
-            foreach (CWebovaBrana rule in this)
+            foreach (CWebovaBrana brana in this)
             {
-                if (rule.ID == id)
+                if (brana.ID == id)
                 {
-                    return rule;
+                    return brana;
                 }
             }
             throw new ArgumentException("brana se zadanym id neni v kolekci");

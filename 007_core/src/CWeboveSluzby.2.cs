@@ -99,7 +99,7 @@ namespace core
 			// Replaces a process-wide callback; this affects every HTTPS connection in the
 			// application, not just this instance.
 			ServicePointManager.ServerCertificateValidationCallback =
-				new RemoteCertificateValidationCallback(TrustAllCertificateCallback);
+				new RemoteCertificateValidationCallback(ValidateCertificateCallback);
 
 			sendedRequest = (HttpWebRequest)WebRequest.Create(request);
 			SetStandardRequest(sendedRequest);
@@ -165,8 +165,7 @@ namespace core
 					int count = stRead.Read(buffer, 0, 256);
 					while (count > 0)
 					{
-						String tmpString = new String(buffer, 0, count);
-						stringResult.Append(tmpString);
+						stringResult.Append(new String(buffer, 0, count));
 						count = stRead.Read(buffer, 0, 256);
 					}
 				}
@@ -227,7 +226,7 @@ namespace core
 			}
 
 			ServicePointManager.ServerCertificateValidationCallback =
-				new RemoteCertificateValidationCallback(TrustAllCertificateCallback);
+				new RemoteCertificateValidationCallback(ValidateCertificateCallback);
 
 			sendedRequest = (HttpWebRequest)WebRequest.Create(request);
 			SetStandardRequest(sendedRequest);
@@ -324,8 +323,7 @@ namespace core
 					int count = stRead.Read(buffer, 0, 256);
 					while (count > 0)
 					{
-						String tmpString = new String(buffer, 0, count);
-						stringResult.Append(tmpString);
+						stringResult.Append(new String(buffer, 0, count));
 						count = stRead.Read(buffer, 0, 256);
 					}
 				}
@@ -353,7 +351,7 @@ namespace core
 			request = path.StartsWith("http://") || path.StartsWith("https://") ? path : m_Protocol + m_Server + path;
 
 			ServicePointManager.ServerCertificateValidationCallback =
-				new RemoteCertificateValidationCallback(TrustAllCertificateCallback);
+				new RemoteCertificateValidationCallback(ValidateCertificateCallback);
 
 			HttpWebRequest sendedRequest = (HttpWebRequest)WebRequest.Create(request);
 			SetStandardRequest(sendedRequest);
@@ -408,7 +406,7 @@ namespace core
 			request = path.StartsWith("http://") || path.StartsWith("https://") ? path : m_Protocol + m_Server + path;
 
 			ServicePointManager.ServerCertificateValidationCallback =
-				new RemoteCertificateValidationCallback(TrustAllCertificateCallback);
+				new RemoteCertificateValidationCallback(ValidateCertificateCallback);
 
 			HttpWebRequest sendedRequest = (HttpWebRequest)WebRequest.Create(request);
 			SetStandardRequest(sendedRequest);
@@ -482,7 +480,7 @@ namespace core
 			}
 
 			ServicePointManager.ServerCertificateValidationCallback =
-				new RemoteCertificateValidationCallback(TrustAllCertificateCallback);
+				new RemoteCertificateValidationCallback(ValidateCertificateCallback);
 
 			HttpWebRequest sendedRequest = (HttpWebRequest)WebRequest.Create(request);
 			SetStandardRequest(sendedRequest);
@@ -587,7 +585,7 @@ namespace core
 			request = m_Protocol + m_Server + path;
 
 			ServicePointManager.ServerCertificateValidationCallback =
-				new RemoteCertificateValidationCallback(TrustAllCertificateCallback);
+				new RemoteCertificateValidationCallback(ValidateCertificateCallback);
 
 			HttpWebRequest sendedRequest = (HttpWebRequest)WebRequest.Create(request);
 			SetStandardRequest(sendedRequest);
@@ -621,27 +619,26 @@ namespace core
 		}
 
 		/// <summary>Metoda sloužící jako callback pro kontrolu SSL certifikátů</summary>
-		public static bool TrustAllCertificateCallback(
+		public static bool ValidateCertificateCallback(
 			Object sender, X509Certificate cert, X509Chain chain, SslPolicyErrors errors)
 		{
-			// Despite the name, this accepts only certificates with no policy errors.
 			return errors == SslPolicyErrors.None;
 		}
 
-		private string NormalizeLocation(string location, string peviousUrl)
+		private string NormalizeLocation(string location, string previousUrl)
 		{
 			if (string.IsNullOrEmpty(location))
 				return null;
 
 			if (!location.StartsWith("http://") && !location.StartsWith("https://") && !location.StartsWith(@"/"))
 			{
-				if (peviousUrl.LastIndexOf('/') - 1 == peviousUrl.IndexOf("//"))
+				if (previousUrl.LastIndexOf('/') - 1 == previousUrl.IndexOf("//"))
 				{
 					return string.Format(@"/{0}", location);
 				}
 				else
 				{
-					return string.Format(@"{0}/{1}", peviousUrl.Substring(0, peviousUrl.LastIndexOf('/')), location);
+					return string.Format(@"{0}/{1}", previousUrl.Substring(0, previousUrl.LastIndexOf('/')), location);
 				}
 			}
 			return location;

@@ -233,7 +233,7 @@ namespace core
             }
 
             //ověřování certifikatu
-            System.Net.ServicePointManager.ServerCertificateValidationCallback = new System.Net.Security.RemoteCertificateValidationCallback(TrustAllCertificateCallback);
+            System.Net.ServicePointManager.ServerCertificateValidationCallback = new System.Net.Security.RemoteCertificateValidationCallback(ValidateCertificateCallback);
 
             //zaslani pozadavku na aplikacni server 
             HttpWebRequest webRequest = (HttpWebRequest)WebRequest.Create(url);
@@ -314,8 +314,7 @@ namespace core
                         rdcBufferCount = objreader.Read(rdBuffer, 0, 256);
                         while (rdcBufferCount > 0)
                         {
-                            string s = new string(rdBuffer, 0, rdcBufferCount);
-                            sb.Append(s);
+                            sb.Append(new string(rdBuffer, 0, rdcBufferCount));
                             rdcBufferCount = objreader.Read(rdBuffer, 0, 256);
                         }
                     }
@@ -382,7 +381,7 @@ namespace core
             }
 
             //ověřování certifikatu
-            System.Net.ServicePointManager.ServerCertificateValidationCallback = new System.Net.Security.RemoteCertificateValidationCallback(TrustAllCertificateCallback);
+            System.Net.ServicePointManager.ServerCertificateValidationCallback = new System.Net.Security.RemoteCertificateValidationCallback(ValidateCertificateCallback);
 
             //zaslani pozadavku na aplikacni server 
             HttpWebRequest webRequest = (HttpWebRequest)WebRequest.Create(url);
@@ -405,7 +404,7 @@ namespace core
             // still opens the stream and writes an empty body.
             if (parameters != null)
             {
-                int loop1, loop2;
+                int start, pos;
 				byte[] content;
 				StringBuilder parameterSource = new StringBuilder();
 				// These delimiters are copied unchanged while the text between them is decoded
@@ -413,25 +412,25 @@ namespace core
 				// pass the values they insert URL-encoded (a raw "&" or "=" would split them).
 				char[] charsToSearch = new char[] { '?', '=', '&' };
 
-				loop1 = 0;
-				bool foundLastEQ = true;
+				start = 0;
+				bool moreSegments = true;
 				// Example: "a=x y&b=1%262" becomes "a=x+y&b=1%262", because "a", "x y", "b" and
 				// "1%262" are encoded one by one and each "=" or "&" is copied. Input ending in a
-				// delimiter stops when loop1 reaches the length.
-				while (foundLastEQ && loop1 < parameters.Length)
+				// delimiter stops when start reaches the length.
+				while (moreSegments && start < parameters.Length)
 				{
-					// Index of the next delimiter at or after loop1, or -1 when only the last
+					// Index of the next delimiter at or after start, or -1 when only the last
 					// segment is left.
-					loop2 = parameters.IndexOfAny(charsToSearch, loop1);
-					if (loop2 == -1)
+					pos = parameters.IndexOfAny(charsToSearch, start);
+					if (pos == -1)
 					{
-						parameterSource.Append(System.Web.HttpUtility.UrlEncode(System.Web.HttpUtility.UrlDecode(parameters.Substring(loop1, parameters.Length - loop1))));
-						foundLastEQ = false;
+						parameterSource.Append(System.Web.HttpUtility.UrlEncode(System.Web.HttpUtility.UrlDecode(parameters.Substring(start, parameters.Length - start))));
+						moreSegments = false;
 						break;
 					}
-					parameterSource.Append(System.Web.HttpUtility.UrlEncode(System.Web.HttpUtility.UrlDecode(parameters.Substring(loop1, loop2 - loop1))));
-					parameterSource.Append(parameters.Substring(loop2, 1));
-					loop1 = loop2 + 1;
+					parameterSource.Append(System.Web.HttpUtility.UrlEncode(System.Web.HttpUtility.UrlDecode(parameters.Substring(start, pos - start))));
+					parameterSource.Append(parameters.Substring(pos, 1));
+					start = pos + 1;
 				}
 
 				// The encoded text is pure ASCII, so its UTF-8 bytes match its length;
@@ -499,8 +498,7 @@ namespace core
                         rdcBufferCount = objreader.Read(rdBuffer, 0, 256);
                         while (rdcBufferCount > 0)
                         {
-                            string s = new string(rdBuffer, 0, rdcBufferCount);
-                            sb.Append(s);
+                            sb.Append(new string(rdBuffer, 0, rdcBufferCount));
                             rdcBufferCount = objreader.Read(rdBuffer, 0, 256);
                         }
                     }
@@ -527,7 +525,7 @@ namespace core
             url = GetFullPath(path);
 
             //ověřování certifikatu
-            System.Net.ServicePointManager.ServerCertificateValidationCallback = new System.Net.Security.RemoteCertificateValidationCallback(TrustAllCertificateCallback);
+            System.Net.ServicePointManager.ServerCertificateValidationCallback = new System.Net.Security.RemoteCertificateValidationCallback(ValidateCertificateCallback);
 
             //zaslani pozadavku na aplikacni server 
             HttpWebRequest webRequest = (HttpWebRequest)WebRequest.Create(url);
@@ -587,7 +585,7 @@ namespace core
             url = GetFullPath(path);
 
             //ověřování certifikatu
-            System.Net.ServicePointManager.ServerCertificateValidationCallback = new System.Net.Security.RemoteCertificateValidationCallback(TrustAllCertificateCallback);
+            System.Net.ServicePointManager.ServerCertificateValidationCallback = new System.Net.Security.RemoteCertificateValidationCallback(ValidateCertificateCallback);
 
             //zaslani pozadavku na aplikacni server 
             HttpWebRequest webRequest = (HttpWebRequest)WebRequest.Create(url);
@@ -657,7 +655,7 @@ namespace core
 
 
             //ověřování certifikatu
-            System.Net.ServicePointManager.ServerCertificateValidationCallback = new System.Net.Security.RemoteCertificateValidationCallback(TrustAllCertificateCallback);
+            System.Net.ServicePointManager.ServerCertificateValidationCallback = new System.Net.Security.RemoteCertificateValidationCallback(ValidateCertificateCallback);
 
             //zaslani pozadavku na aplikacni server 
             HttpWebRequest webRequest = (HttpWebRequest)WebRequest.Create(url);
@@ -788,7 +786,7 @@ namespace core
             url = GetFullPath(path);
 
             //ověřování certifikatu
-            System.Net.ServicePointManager.ServerCertificateValidationCallback = new System.Net.Security.RemoteCertificateValidationCallback(TrustAllCertificateCallback);
+            System.Net.ServicePointManager.ServerCertificateValidationCallback = new System.Net.Security.RemoteCertificateValidationCallback(ValidateCertificateCallback);
 
             //zaslani pozadavku na aplikacni server 
             HttpWebRequest webRequest = (HttpWebRequest)WebRequest.Create(url);
@@ -821,7 +819,7 @@ namespace core
         /// fetch installs it as the static ServicePointManager callback, so it governs every HTTPS
         /// connection in the process.
         /// </summary>
-        public static bool TrustAllCertificateCallback(object sender, System.Security.Cryptography.X509Certificates.X509Certificate cert, System.Security.Cryptography.X509Certificates.X509Chain chain, System.Net.Security.SslPolicyErrors errors)
+        public static bool ValidateCertificateCallback(object sender, System.Security.Cryptography.X509Certificates.X509Certificate cert, System.Security.Cryptography.X509Certificates.X509Chain chain, System.Net.Security.SslPolicyErrors errors)
         {
             return errors == System.Net.Security.SslPolicyErrors.None;
         }
@@ -832,7 +830,7 @@ namespace core
         /// resolved against the previous URL, and an empty header gives null, which ends the
         /// redirect chain.
         /// </summary>
-        private string NormalizeLocation(string location, string peviousUrl)
+        private string NormalizeLocation(string location, string previousUrl)
         {
             if (string.IsNullOrEmpty(location))
             {
@@ -840,13 +838,13 @@ namespace core
             }
             if (!location.StartsWith("http://") && !location.StartsWith("https://") && !location.StartsWith("/"))
             {
-                if (peviousUrl.LastIndexOf('/') - 1 == peviousUrl.IndexOf("//"))
+                if (previousUrl.LastIndexOf('/') - 1 == previousUrl.IndexOf("//"))
                 {
                     return string.Format("/{0}", location);
                 }
                 else
                 {
-                    return string.Format("{0}/{1}", peviousUrl.Substring(0, peviousUrl.LastIndexOf('/')), location);
+                    return string.Format("{0}/{1}", previousUrl.Substring(0, previousUrl.LastIndexOf('/')), location);
                 }
             }
             else
@@ -922,14 +920,14 @@ namespace core
 
                 // Leaves one live cookie per name: for live cookies A then B with the same name,
                 // the pass for A expires B, and the pass for B then skips because B is expired.
-                foreach (Cookie newCookie in m_Container.GetCookies(newUri))
+                foreach (Cookie cookie in m_Container.GetCookies(newUri))
                 {
                     foreach (Cookie currentCookie in m_Container.GetCookies(newUri))
                     {
-                        if (!object.ReferenceEquals(currentCookie, newCookie) &&
-                            currentCookie.Name == newCookie.Name &&
+                        if (!object.ReferenceEquals(currentCookie, cookie) &&
+                            currentCookie.Name == cookie.Name &&
                             !currentCookie.Expired &&
-                            !newCookie.Expired)
+                            !cookie.Expired)
                         {
                             currentCookie.Expired = true;
                         }

@@ -53,11 +53,11 @@ namespace core
 				return false;
 			
 			// stejné typy, porovnám kód a zkratku názvu
-			CZeme p = (CZeme)obj;
+			CZeme zeme = (CZeme)obj;
 			
 			// Equality needs both the code and the abbreviation, but the hash uses only the code,
 			// which is consistent with it.
-			return _kod.Equals(p._kod) && _zkratkaNazvu.Equals(p._zkratkaNazvu);
+			return _kod.Equals(zeme._kod) && _zkratkaNazvu.Equals(zeme._zkratkaNazvu);
 		}
 
 		public override int GetHashCode()

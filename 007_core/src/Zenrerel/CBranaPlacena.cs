@@ -112,7 +112,7 @@ namespace core.Zenrerel
         }
         #endregion
 
-        #region Implementation of IPotvrzujiOdeslanou
+        #region Implementation of IPodporujeDorucenky
 
         /// <summary>
         /// The ID passed in is usually the SmsID stored by Odesli.

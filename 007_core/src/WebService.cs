@@ -208,16 +208,16 @@ public sealed class WebService : IDisposable
 		bool _ok = false;
 		// The group is rebuilt from the arguments alone, so ID, name and icon are all sent as
 		// given.
-		ContactGroup _nejaka = new ContactGroup();
-		_nejaka.ID = id;
-		_nejaka.Nazev = nazev;
-        _nejaka.IconIndex = iconIndex;
+		ContactGroup _skupina = new ContactGroup();
+		_skupina.ID = id;
+		_skupina.Nazev = nazev;
+        _skupina.IconIndex = iconIndex;
 
         try
 		{
 			// false comes either from the service itself or from a caught exception; only the
 			// exception raises an event.
-			_ok = _SMSservice.EditContactGroup(_jmeno, _heslo, _nejaka);
+			_ok = _SMSservice.EditContactGroup(_jmeno, _heslo, _skupina);
 		}
 		catch (Exception exception)
 		{
